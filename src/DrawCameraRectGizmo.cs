@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/**
+ * @class DrawCameraRectGizmo
+ */
+public class DrawCameraRectGizmo : MonoBehaviour
+{
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/**
+ * @class DrawCircleGizmo
+ */
+public class DrawCircleGizmo : MonoBehaviour
+{
+}

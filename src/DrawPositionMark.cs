@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/**
+ * @class DrawPositionMark
+ */
+public class DrawPositionMark : MonoBehaviour
+{
+}
