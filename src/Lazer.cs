@@ -161,7 +161,7 @@ public class Lazer : Weapon {
                 ContactFilter2D filter = new ContactFilter2D();
                 filter.useLayerMask = true;
                 filter.useTriggers = true;
-                filter.layerMask = 1 << gameConfig.layer.Obj;
+                filter.layerMask = 1 << LayerMask.NameToLayer(gameGlobal.Layer_Object);
 
                 // Pass mode: the beam goes through every block it can kill outright and stops at
                 // the first block with more life than the damage; up to 10 hits are checked.
@@ -218,7 +218,7 @@ public class Lazer : Weapon {
             else
             {
                 //PASS 없는 일반 빔
-                RaycastHit2D result = AppTools.RayHit2D(_startPos, Vector2.up, _pos_fromCenterY, 1 << gameConfig.layer.Obj);
+                RaycastHit2D result = AppTools.RayHit2D(_startPos, Vector2.up, _pos_fromCenterY, 1 << LayerMask.NameToLayer(gameGlobal.Layer_Object));
 
                 if (result.collider != null)
                 {

@@ -889,7 +889,7 @@ public class StarBkgndScroller : MonoBehaviour
             if (tmpUVer)
             {
                 tmpUVer.doScroll_forOneFrame(
-                    (mScrollingIsDown == false) ? ScrollingUV.ScrollTo.up : ScrollingUV.ScrollTo.down,
+                    (mScrollingIsDown == false) ? ScrollingUV.ScrollTo.upside : ScrollingUV.ScrollTo.downside,
                     speed_,
                     maxSpeedOfStars
                     );

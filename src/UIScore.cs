@@ -40,7 +40,7 @@ public class UIScore : MonoBehaviour
 		switch (gameGlobal.gameMod.mode)
 		{
 		// Only the 30 mode shows coins; other modes leave the label unchanged.
-		case GameModeBase.gameMod._30Mod:
+		case GameModeBase.gameMod.B2_30Mode:
 			m_Label_ScoreValue.text = gameData.coinDt.getCoin.ToString();
 			break;
 		default:

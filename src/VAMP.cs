@@ -342,7 +342,7 @@ public class AD_Player_1 : MonoBehaviour {
         }
     }
 
-    public void admob_ShowRect(bool showIt_, bool missionStatus_) {
+    public void admob_ShowRect(bool showIt_, bool missionStatus_ = true) {
         BannerView targetView = null;
         if (showIt_) {
             RequestRectViewAlways(missionStatus_);
@@ -360,7 +360,7 @@ public class AD_Player_1 : MonoBehaviour {
         }
     }
 
-    public void admob_ShowInterstitial(bool showIt_) {
+    public void admob_ShowInterstitial(bool showIt_ = true) {
         // Throws if makeInterstitial has not run, since mInterstitial is only set there.
         if (mInterstitial.IsLoaded()) {
             if (showIt_) {

@@ -1,0 +1,8 @@
+//앱의 진행 상태 
+public enum GameState
+{
+	None,
+	FirstRunOfApp,
+	TitleScreen,
+	MissionStarted,
+}

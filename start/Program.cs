@@ -1,0 +1,93 @@
+// The host's part (Unity is not rebuilt): registers the scenes, starts the stand-in engine on the main scene,
+// and reads the player's input, one command a line, from standard input.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public static class Program
+{
+	public static void RegisterScenes()
+	{
+		Engine.RegisterScene("main", MainScene.Build);
+		Engine.RegisterScene("BkgndScroller", BkgndScene.Build);
+		Engine.RegisterScene("Shop", ShopScene.Build);
+		for (int i = 1; i <= gameConfig.stage.FinalStage; i++)
+		{
+			int n = i;
+			Engine.RegisterScene("stage_" + n, () => StageScenes.Build(n));
+		}
+	}
+
+	public static int Main(string[] args)
+	{
+		RegisterScenes();
+		SceneManager.LoadScene("main");
+		string line;
+		while (!Engine.quitRequested && (line = Console.ReadLine()) != null)
+		{
+			if (!Command(line.Trim())) break;
+		}
+		Quit();
+		return 0;
+	}
+
+	static float F(string s) => float.Parse(s, CultureInfo.InvariantCulture);
+
+	/// <summary>Runs one command; false for quit.</summary>
+	public static bool Command(string line)
+	{
+		string[] w = line.Split(new[] { ' ' }, 2, StringSplitOptions.RemoveEmptyEntries);
+		if (w.Length == 0 || w[0].StartsWith("#")) return true;
+		string arg = w.Length > 1 ? w[1].Trim() : "";
+		string[] xy = arg.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+		try
+		{
+			switch (w[0])
+			{
+				case "wait": Engine.Run(F(arg)); break;
+				case "touch": Input.HostTouch(TouchPhase.Began, new Vector2(F(xy[0]), F(xy[1]))); Engine.Step(); break;
+				case "move": Input.HostTouch(TouchPhase.Moved, new Vector2(F(xy[0]), F(xy[1]))); Engine.Step(); break;
+				case "release": Input.HostTouch(TouchPhase.Ended, Input.touchCount > 0 ? Input.GetTouch(0).position : Vector2.zero); Engine.Step(); break;
+				case "click":
+					GameObject go = GameObject.Find(arg);
+					if (go == null || !(NGUIInput.Click(go) | UnityEngine.UI.UGUIInput.Click(go))) Console.WriteLine("click: nothing to click at " + arg);
+					break;
+				case "show": Show(); break;
+				case "pause": Engine.Broadcast("OnApplicationPause", true); break;
+				case "resume": Engine.Broadcast("OnApplicationPause", false); break;
+				case "quit": return false;
+				default: Console.WriteLine("unknown command: " + w[0]); break;
+			}
+		}
+		catch (Exception e) { Debug.LogException(e is System.Reflection.TargetInvocationException t ? t.InnerException : e); }
+		return true;
+	}
+
+	public static void Quit() => Engine.Broadcast("OnApplicationQuit");
+
+	public static string PathOf(Transform t) => t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
+
+	/// <summary>The renderer's stand-in: what the screen holds, as text.</summary>
+	public static void Show()
+	{
+		HashSet<string> popups = new HashSet<string>();
+		PopUpManager pm = UnityEngine.Object.FindObjectOfType<PopUpManager>();
+		if (pm != null)
+			foreach (var f in typeof(PopUpManager).GetFields().Where(f => f.Name.StartsWith("tem_") && f.FieldType == typeof(GameObject)))
+				if (f.GetValue(pm) is GameObject g && g) popups.Add(g.name + "(Clone)");
+		Console.WriteLine("--- screen ---");
+		foreach (GameObject root in Engine.Roots)
+		{
+			foreach (Transform t in root.GetComponentsInChildren<Transform>())
+				if (popups.Contains(t.name)) Console.WriteLine("[popup] " + PathOf(t));
+			foreach (UILabel l in root.GetComponentsInChildren<UILabel>())
+				if (l.enabled && !string.IsNullOrEmpty(l.text)) Console.WriteLine(PathOf(l.transform) + ": " + l.text.Replace("\n", "\\n"));
+			foreach (UnityEngine.UI.Text l in root.GetComponentsInChildren<UnityEngine.UI.Text>())
+				if (l.enabled && !string.IsNullOrEmpty(l.text)) Console.WriteLine(PathOf(l.transform) + ": " + l.text.Replace("\n", "\\n"));
+		}
+		Console.WriteLine("--- end ---");
+	}
+}

@@ -1,0 +1,2 @@
+// Stand-in for DarkTonic MasterAudio (imported by the game, nothing used): the namespace only.
+namespace DarkTonic.MasterAudio { internal static class Namespace { } }
