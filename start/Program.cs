@@ -11,6 +11,7 @@ public static class Program
 {
 	public static void RegisterScenes()
 	{
+		Engine.RegisterScene("dev_title", LogoScene.Build);
 		Engine.RegisterScene("main", MainScene.Build);
 		Engine.RegisterScene("BkgndScroller", BkgndScene.Build);
 		Engine.RegisterScene("Shop", ShopScene.Build);
@@ -24,7 +25,7 @@ public static class Program
 	public static int Main(string[] args)
 	{
 		RegisterScenes();
-		SceneManager.LoadScene("main");
+		SceneManager.LoadScene("dev_title");
 		string line;
 		while (!Engine.quitRequested && (line = Console.ReadLine()) != null)
 		{

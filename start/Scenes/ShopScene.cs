@@ -85,7 +85,6 @@ public static class ShopScene
 	{
 		GameObject row = Engine.Prefab(name);
 		ShopListBoxTemplet box = row.AddComponent<ShopListBoxTemplet>();
-		box.type = type;
 		Transform f1 = SceneKit.Go("frame1", row.transform).transform;
 		SceneKit.Add<UISprite>("img", f1);
 		Localized("title", f1);

@@ -97,7 +97,7 @@ namespace UnityEngine.Purchasing
 
     public class ProductMetadata
     {
-        public string localizedPriceString { get { return "-"; } }
+        public string localizedPriceString { get { return "no store"; } }
     }
 
     public class Product

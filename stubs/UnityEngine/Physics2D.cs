@@ -57,8 +57,10 @@ namespace UnityEngine
 
 	public class PolygonCollider2D : Collider2D
 	{
-		public Vector2[] points = { new Vector2(-0.5f, -0.5f), new Vector2(0.5f, -0.5f), new Vector2(0.5f, 0.5f), new Vector2(-0.5f, 0.5f) };
-		internal override Vector2[] Outline() => ToWorld(points);
+		Vector2[] pts = { new Vector2(-0.5f, -0.5f), new Vector2(0.5f, -0.5f), new Vector2(0.5f, 0.5f), new Vector2(-0.5f, 0.5f) };
+		// a copy each way, as Unity's property gives
+		public Vector2[] points { get => (Vector2[])pts.Clone(); set => pts = (Vector2[])value.Clone(); }
+		internal override Vector2[] Outline() => ToWorld(pts);
 	}
 
 	public struct LayerMask
@@ -95,25 +97,28 @@ namespace UnityEngine
 	public static class Physics2D
 	{
 		internal static readonly List<Collider2D> colliders = new List<Collider2D>();
+		internal static readonly List<Rigidbody2D> bodies = new List<Rigidbody2D>();
 		static HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
 
 		internal static void Step(float dt)
 		{
-			foreach (Rigidbody2D rb in colliders.Select(c => c.attachedRigidbody).Where(r => r != null && r.simulated && r.gameObject.activeInHierarchy).Distinct().ToArray())
+			bodies.RemoveAll(b => b.destroyed);
+			foreach (Rigidbody2D rb in bodies.Where(r => r.simulated && r.gameObject.activeInHierarchy).ToArray())
 			{
 				rb.transform.position += (Vector3)(rb.velocity * dt);
 				if (rb.angularVelocity != 0) rb.rotation += rb.angularVelocity * dt;
 			}
 			Collider2D[] live = colliders.Where(c => c.Live).ToArray();
+			Rigidbody2D[] body = live.Select(c => c.attachedRigidbody).ToArray();
+			Vector2[][] outline = live.Select(c => c.Outline()).ToArray();
 			HashSet<(Collider2D, Collider2D)> now = new HashSet<(Collider2D, Collider2D)>();
 			for (int i = 0; i < live.Length; i++)
 				for (int j = i + 1; j < live.Length; j++)
 				{
-					Collider2D a = live[i], b = live[j];
-					Rigidbody2D ra = a.attachedRigidbody, rb = b.attachedRigidbody;
+					Rigidbody2D ra = body[i], rb = body[j];
 					if (ra == null && rb == null || ReferenceEquals(ra, rb)) continue;
 					if ((ra != null && !ra.simulated) || (rb != null && !rb.simulated)) continue;
-					if (Overlap(a, b)) now.Add((a, b));
+					if (Overlap(live[i], outline[i], live[j], outline[j])) now.Add((live[i], live[j]));
 				}
 			foreach (var p in now) Send(p, touching.Contains(p) ? "OnTriggerStay2D" : "OnTriggerEnter2D");
 			foreach (var p in touching) if (!now.Contains(p) && !p.Item1.destroyed && !p.Item2.destroyed) Send(p, "OnTriggerExit2D");
@@ -138,9 +143,8 @@ namespace UnityEngine
 					if (c is MonoBehaviour mb && mb.isActiveAndEnabled) Engine.Call(mb, msg, other);
 		}
 
-		internal static bool Overlap(Collider2D a, Collider2D b)
+		internal static bool Overlap(Collider2D a, Vector2[] pa, Collider2D b, Vector2[] pb)
 		{
-			Vector2[] pa = a.Outline(), pb = b.Outline();
 			if (pa == null && pb == null) return Vector2.Distance(a.Center, b.Center) <= a.WorldRadius + b.WorldRadius;
 			if (pa == null) return CirclePoly(a.Center, a.WorldRadius, pb);
 			if (pb == null) return CirclePoly(b.Center, b.WorldRadius, pa);

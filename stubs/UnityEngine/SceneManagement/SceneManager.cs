@@ -14,7 +14,7 @@ namespace UnityEngine
 		public bool isDone { get; internal set; }
 		public float progress { get; internal set; }
 		public bool allowSceneActivation = true;
-		internal string scene;
+		internal SceneManagement.Scene.Data data;
 		internal SceneManagement.LoadSceneMode mode;
 		internal int frames;
 	}
@@ -26,15 +26,16 @@ namespace UnityEngine.SceneManagement
 
 	public struct Scene
 	{
-		internal class Data { public string name; public bool loaded = true; }
+		internal class Data { public string name; public bool loaded = true, valid = true; }
 		internal readonly Data data;
 		internal Scene(Data d) { data = d; }
 		public string name => data?.name;
 		public bool isLoaded => data != null && data.loaded;
-		public bool IsValid() => data != null && data.loaded;
+		public bool IsValid() => data != null && data.valid;
 		public GameObject[] GetRootGameObjects()
 		{
 			Data d = data;
+			if (d == null) throw new System.ArgumentException("The scene is invalid.");
 			return Engine.roots.Where(g => !g.destroyed && g.sceneData == d).ToArray();
 		}
 	}
@@ -49,14 +50,14 @@ namespace UnityEngine.SceneManagement
 
 		public static Scene GetActiveScene() => new Scene(activeData);
 		public static bool SetActiveScene(Scene s) { if (!s.IsValid()) return false; activeData = s.data; return true; }
-		public static Scene GetSceneByName(string name) => new Scene(loaded.LastOrDefault(d => d.name == name));
+		public static Scene GetSceneByName(string name) => new Scene(loaded.LastOrDefault(d => d.name == name) ?? queue.Select(q => q.data).FirstOrDefault(d => d.name == name));
 
-		public static void LoadScene(string name) => Build(name, LoadSceneMode.Single);
+		public static void LoadScene(string name) => Build(new Scene.Data { name = name }, LoadSceneMode.Single);
 
 		public static AsyncOperation LoadSceneAsync(string name, LoadSceneMode mode)
 		{
 			if (!Engine.scenes.ContainsKey(name)) { Debug.LogError("Scene '" + name + "' couldn't be loaded because it has not been added to the build settings"); return null; }
-			AsyncOperation op = new AsyncOperation { scene = name, mode = mode };
+			AsyncOperation op = new AsyncOperation { data = new Scene.Data { name = name, loaded = false }, mode = mode };
 			queue.Add(op);
 			return op;
 		}
@@ -70,7 +71,7 @@ namespace UnityEngine.SceneManagement
 		static void Unload(Scene.Data d)
 		{
 			foreach (GameObject g in new Scene(d).GetRootGameObjects()) Engine.DestroyNow(g);
-			d.loaded = false;
+			d.loaded = d.valid = false;
 			loaded.Remove(d);
 			if (activeData == d) activeData = loaded.FirstOrDefault();
 		}
@@ -84,15 +85,15 @@ namespace UnityEngine.SceneManagement
 			op.progress = 0.9f;
 			if (op.frames < 2 || !op.allowSceneActivation) return;
 			queue.RemoveAt(0);
-			Build(op.scene, op.mode);
+			Build(op.data, op.mode);
 			op.progress = 1; op.isDone = true;
 		}
 
-		static void Build(string name, LoadSceneMode mode)
+		static void Build(Scene.Data d, LoadSceneMode mode)
 		{
-			if (!Engine.scenes.TryGetValue(name, out System.Action build)) { Debug.LogError("Scene '" + name + "' couldn't be loaded because it has not been added to the build settings"); return; }
+			if (!Engine.scenes.TryGetValue(d.name, out System.Action build)) { Debug.LogError("Scene '" + d.name + "' couldn't be loaded because it has not been added to the build settings"); return; }
 			if (mode == LoadSceneMode.Single) foreach (Scene.Data old in loaded.ToArray()) Unload(old);
-			Scene.Data d = new Scene.Data { name = name };
+			d.loaded = true;
 			loaded.Add(d);
 			if (mode == LoadSceneMode.Single || activeData == null) activeData = d;
 			Engine.buildingScene = d;
