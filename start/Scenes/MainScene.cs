@@ -167,10 +167,10 @@ public static class MainScene
 		return b.gameObject;
 	}
 
-	// The ultimate canon (WeaponManager instantiates it): a tall beam box, on from the canon animation's colliStartIndex.
+	// The ultimate canon (WeaponManager instantiates it): a beam box over the whole stage, on from colliStartIndex.
 	static GameObject Canon()
 	{
-		UltimateCanon canon = WeaponAsset<UltimateCanon>("WP_UltimateCanon", gameGlobal.Tag_Untagged, new Vector2(1.5f, 12f));
+		UltimateCanon canon = WeaponAsset<UltimateCanon>("WP_UltimateCanon", gameGlobal.Tag_Untagged, new Vector2(gameConfig.stage.wholeStageSizeX, 12f));
 		canon.GetComponent<BoxCollider2D>().offset = new Vector2(0f, 6f);
 		canon.canon = Anim("canon", canon.transform, 20, true).gameObject;
 		canon.colliStartIndex = 5;

@@ -122,7 +122,8 @@ namespace UnityEngine
 		}
 		static void Collect<T>(GameObject go, List<T> list, bool inactive, bool top)
 		{
-			if (!inactive && !go.activeInHierarchy && !go.isPrefab) return;
+			// the object searched from is always looked at; children switched off only with includeInactive
+			if (!inactive && !top && !go.active) return;
 			foreach (Component c in go.components) if (!c.destroyed && c is T t) list.Add(t);
 			foreach (Transform ch in go.transform.children) Collect(ch.gameObject, list, inactive, false);
 		}
