@@ -43,8 +43,8 @@ public class PopUpManager : MonoBehaviour
         gameFlow.shopIntroSeqFinish += () =>
         {
             // Only one drain coroutine runs at a time. The handle is cleared when the queue
-            // empties, so the next finished intro can start a new one.
-            if (CRT_QueueShopEvent == null)
+            // empties, so the next finished intro can start a new one; an empty queue starts none.
+            if (CRT_QueueShopEvent == null && Queue_ShopPopUpEvent.Count != 0)
                 CRT_QueueShopEvent = StartCoroutine(CorutinePopUpQueueShopEvent());
         }; // 상점 인트로 재생 후 뻥튀기 추가
     }

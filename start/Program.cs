@@ -53,8 +53,14 @@ public static class Program
 				case "move": Input.HostTouch(TouchPhase.Moved, new Vector2(F(xy[0]), F(xy[1]))); Engine.Step(); break;
 				case "release": Input.HostTouch(TouchPhase.Ended, Input.touchCount > 0 ? Input.GetTouch(0).position : Vector2.zero); Engine.Step(); break;
 				case "click":
-					GameObject go = GameObject.Find(arg);
+					GameObject go = Find(arg);
 					if (go == null || !(NGUIInput.Click(go) | UnityEngine.UI.UGUIInput.Click(go))) Console.WriteLine("click: nothing to click at " + arg);
+					break;
+				case "slide":
+					GameObject sl = Find(arg.Substring(0, arg.LastIndexOf(' ')));
+					UnityEngine.UI.Slider s = sl == null ? null : sl.GetComponent<UnityEngine.UI.Slider>();
+					if (s == null) Console.WriteLine("slide: no slider at " + arg);
+					else s.value = F(xy[xy.Length - 1]);
 					break;
 				case "show": Show(); break;
 				case "pause": Engine.Broadcast("OnApplicationPause", true); break;
@@ -69,7 +75,30 @@ public static class Program
 
 	public static void Quit() => Engine.Broadcast("OnApplicationQuit");
 
-	public static string PathOf(Transform t) => t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
+	public static string PathOf(Transform t) => t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name + Nth(t);
+
+	// Copies of one template share a name: the 2nd, 3rd... of a name among its siblings are "name#2", "name#3"...
+	static string Nth(Transform t)
+	{
+		int n = t.parent.Cast<Transform>().TakeWhile(c => c != t).Count(c => c && c.name == t.name);
+		return n > 0 ? "#" + (n + 1) : "";
+	}
+
+	/// <summary>GameObject.Find by path, where a part "name#n" is the n-th child of that name (as `show` prints it).</summary>
+	public static GameObject Find(string path)
+	{
+		string[] parts = path.Split('/');
+		int i = Array.FindIndex(parts, p => p.Contains('#'));
+		if (i < 1) return GameObject.Find(path);
+		GameObject go = GameObject.Find(string.Join("/", parts, 0, i));
+		Transform t = go == null ? null : go.transform;
+		for (; t != null && i < parts.Length; i++)
+		{
+			string[] n = parts[i].Split('#');
+			t = t.Cast<Transform>().Where(c => c && c.name == n[0]).Skip(n.Length > 1 ? int.Parse(n[1]) - 1 : 0).FirstOrDefault();
+		}
+		return t != null && t.gameObject.activeInHierarchy ? t.gameObject : null;
+	}
 
 	/// <summary>The renderer's stand-in: what the screen holds, as text.</summary>
 	public static void Show()
@@ -82,12 +111,15 @@ public static class Program
 		Console.WriteLine("--- screen ---");
 		foreach (GameObject root in Engine.Roots)
 		{
+			if (!root.activeSelf) continue;	// an inactive root is not drawn (GetComponentsInChildren looks at the object searched from)
 			foreach (Transform t in root.GetComponentsInChildren<Transform>())
 				if (popups.Contains(t.name)) Console.WriteLine("[popup] " + PathOf(t));
 			foreach (UILabel l in root.GetComponentsInChildren<UILabel>())
 				if (l.enabled && !string.IsNullOrEmpty(l.text)) Console.WriteLine(PathOf(l.transform) + ": " + l.text.Replace("\n", "\\n"));
 			foreach (UnityEngine.UI.Text l in root.GetComponentsInChildren<UnityEngine.UI.Text>())
 				if (l.enabled && !string.IsNullOrEmpty(l.text)) Console.WriteLine(PathOf(l.transform) + ": " + l.text.Replace("\n", "\\n"));
+			foreach (UnityEngine.UI.Slider s in root.GetComponentsInChildren<UnityEngine.UI.Slider>())	// bars (e.g. the boss's HP) show their fill
+				if (s.enabled) Console.WriteLine(PathOf(s.transform) + ": " + s.value.ToString("0.###", CultureInfo.InvariantCulture));
 		}
 		Console.WriteLine("--- end ---");
 	}

@@ -11,6 +11,9 @@ public static class MainScene
 
 	public static void Build()
 	{
+		// NGUI's text table (Resources/Localization; the game's texts are not rebuilt): placeholders for the keys the shop
+		// formats with a number, so the number shows; any other key shows as itself.
+		Resources.Add("Localization", new TextAsset("KEY,English\nPlayPopup2,PlayPopup2 {0}\nUlmtimateCannon_Noti,UlmtimateCannon_Noti {0}\nPointPurchase_Slot2,PointPurchase_Slot2 {0}\n"));
 		// First: AppMain's Awake loads the save and the config that later Awakes and Starts read.
 		AppMain_Breaker2 app = Go("AppMain").AddComponent<AppMain_Breaker2>();
 		Go("GameSound").AddComponent<GameSound>();
@@ -27,8 +30,8 @@ public static class MainScene
 		res.ScenesParent = Go("Stages").transform;
 		GamePrefabs(res);
 
-		AppMainUI_Breaker2_NGUI ui = UI();
-
+		// StageManager wakes before UI Root: its NextStage must run first on gF.nextStage, so the stage notation
+		// (which listens from its Awake) shows the new stage.
 		StageManager stages = Go("StageManager").AddComponent<StageManager>();
 		stages.delayTime = 0.3f;
 		stages.finishTime = 1f;
@@ -36,12 +39,17 @@ public static class MainScene
 		stages.viewStageCount = 3;
 		stages.backGroundStopRate = 0.8f;
 		stages.startsSpeed = 30f;
-		Go("BlocksManager").AddComponent<BlocksManager>();
+
+		AppMainUI_Breaker2_NGUI ui = UI();
+
+		// Balls update before blocks (the script order): a ball passes through only when its damage is at least the
+		// block's life before this hit, so the balls must read it before BlocksManager takes the hit off.
 		BallsManager balls = Go("BallsManager").AddComponent<BallsManager>();
 		balls.isBoundaryColliDegreeLimit = true;
 		balls.fLimitDegree = 0.2f;
 		balls.fConvertRanMinDegree = 0.3f;
 		balls.fConvertRanMaxDegree = 0.6f;
+		Go("BlocksManager").AddComponent<BlocksManager>();
 		WeaponManager weapons = Go("WeaponManager").AddComponent<WeaponManager>();
 		weapons.Roc_waitThenLookTargetTime = 0.3f;
 		weapons.Roc_FirstforcePower = 5f;
@@ -139,7 +147,9 @@ public static class MainScene
 
 	static T BallBody<T>(GameObject go, string tag) where T : Ball
 	{
-		Body<CircleCollider2D>(go, tag);
+		// Radius 1.6 (a 320 px ball): the ball's radius stays above one physics step of travel, so the trigger
+		// with the bar comes while the ball's centre is still above the bar's top edge, which the bounce reads.
+		Body<CircleCollider2D>(go, tag).radius = 1.6f;
 		go.transform.localScale = gameConfig.ball.standardScale;
 		go.AddComponent<Ball_physics>();
 		return go.AddComponent<T>();
@@ -243,7 +253,8 @@ public static class MainScene
 		last5.numberSprite = Frames("number", 5);
 		last5.targetSprite = Add<UI2DSprite>("Number", last5.transform, false);
 		UI_Tutorial tutorial = Add<UI_Tutorial>("Tutorial", st, false);
-		tutorial.UILocals = new UILocalize[0];
+		tutorial.UILocals = new[] { Loc("text", tutorial.transform).GetComponent<UILocalize>() };	// the overlay's text, by its key
+		tutorial.UILocals[0].key = "Tutorial";
 		tutorial.alphaAni = Fade(tutorial.gameObject, gameConfig.timeDur.basic);
 		ui.go_Tutorial = tutorial.gameObject;
 
@@ -429,7 +440,9 @@ public static class MainScene
 		GameObject log = UGo("AppLog", c);
 		log.AddComponent<UGUI_AppLog>().msgLabel = log.AddComponent<Text>();
 		sub.uioShowFPS = UGo("FPS", c).AddComponent<Text>();
+		sub.uioShowFPS.text = "FPS";	// the overlays' texts as the scene holds them (nothing in src writes them)
 		sub.uioDebugInfo = UGo("DebugInfo", c).AddComponent<Text>();
+		sub.uioDebugInfo.text = "Player Info";
 		UGo("TGL_Debug", c).AddComponent<Toggle>().onValueChanged.AddListener(sub.onActiveDebugMainPanel);
 
 		sub.debugMainPanel = UGo("DebugPanel", c, false);

@@ -85,6 +85,7 @@ public static class ShopScene
 	{
 		GameObject row = Engine.Prefab(name);
 		ShopListBoxTemplet box = row.AddComponent<ShopListBoxTemplet>();
+		box.buttonEventExecute = true;	// the inspector's value: the free dia row, whose flag no code sets, needs it for its popup
 		Transform f1 = SceneKit.Go("frame1", row.transform).transform;
 		SceneKit.Add<UISprite>("img", f1);
 		Localized("title", f1);

@@ -1,4 +1,4 @@
-// Stand-in for Google Mobile Ads (service not rebuilt): every load succeeds; events are raised on the following frames.
+// Stand-in for Google Mobile Ads (service not rebuilt): every load succeeds; events are raised on the following frames; an ad on screen is logged (shown, closed).
 using System;
 using System.Collections;
 using UnityEngine;
@@ -38,8 +38,9 @@ namespace GoogleMobileAds.Api
         public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
 
         bool loaded, showing, opened, destroyed;
+        readonly string id;
 
-        public BannerView(string adUnitId, AdSize adSize, AdPosition position) { }
+        public BannerView(string adUnitId, AdSize adSize, AdPosition position) { id = adUnitId; }
 
         public void LoadAd(AdRequest request)
         {
@@ -57,12 +58,17 @@ namespace GoogleMobileAds.Api
             AdFrames.Later(1, Open);
         }
 
-        public void Destroy() { destroyed = true; }
+        public void Destroy()
+        {
+            if (opened && !destroyed) Debug.Log("GoogleMobileAds: " + id + " closed");
+            destroyed = true;
+        }
 
         void Open()
         {
             if (destroyed || !loaded || !showing || opened) return;
             opened = true;
+            Debug.Log("GoogleMobileAds: " + id + " shown");
             AdFrames.Raise(OnAdOpening, this);
         }
     }
@@ -73,8 +79,9 @@ namespace GoogleMobileAds.Api
         public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
 
         bool loaded;
+        readonly string id;
 
-        public InterstitialAd(string adUnitId) { }
+        public InterstitialAd(string adUnitId) { id = adUnitId; }
 
         public void LoadAd(AdRequest request)
         {
@@ -90,8 +97,8 @@ namespace GoogleMobileAds.Api
         {
             if (!loaded) return;
             loaded = false;
-            AdFrames.Later(1, () => AdFrames.Raise(OnAdOpening, this));
-            AdFrames.Later(60, () => AdFrames.Raise(OnAdClosed, this));
+            AdFrames.Later(1, () => { Debug.Log("GoogleMobileAds: " + id + " shown"); AdFrames.Raise(OnAdOpening, this); });
+            AdFrames.Later(60, () => { Debug.Log("GoogleMobileAds: " + id + " closed"); AdFrames.Raise(OnAdClosed, this); });
         }
     }
 

@@ -141,7 +141,7 @@ namespace UnityEngine
 				List<MemberInfo> list = new List<MemberInfo>();
 				for (Type b = t; b != null && b != typeof(object); b = b.BaseType)
 					foreach (FieldInfo f in b.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-						if (!f.IsNotSerialized && !typeof(Delegate).IsAssignableFrom(f.FieldType) && (f.IsPublic || f.IsDefined(typeof(SerializeField), true))) list.Add(f);
+						if (!f.IsNotSerialized && !f.IsInitOnly && !typeof(Delegate).IsAssignableFrom(f.FieldType) && (f.IsPublic || f.IsDefined(typeof(SerializeField), true))) list.Add(f);
 				return list;
 			}
 			protected override JsonProperty CreateProperty(MemberInfo member, MemberSerialization ms)
