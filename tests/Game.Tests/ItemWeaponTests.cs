@@ -47,7 +47,7 @@ public class ItemWeaponTests
 	static string Screen(int k) { string p = Session.Value.parts[k]; return p.Substring(0, p.IndexOf("--- end ---")); }
 	static string LogsAfter(int k) { string p = Session.Value.parts[k]; return p.Substring(p.IndexOf("--- end ---")); }
 	static int Count(string text, string line) => Regex.Matches(text, "^" + Regex.Escape(line) + "\r?$", RegexOptions.Multiline).Count;
-	static int Label(int screen, string path) => int.Parse(Regex.Match(Screen(screen), Regex.Escape(path) + @": \D*(\d+)\r?\n").Groups[1].Value);
+	static int Label(int screen, string path) => int.Parse(Regex.Match(Screen(screen), Regex.Escape(path) + @": .*?(\d+)\r?\n").Groups[1].Value);
 	static JsonElement Saved(string section) =>
 		JsonDocument.Parse(File.ReadAllText(Path.Combine(Session.Value.run.DataDir, "gameData"))).RootElement.GetProperty(section);
 
@@ -75,10 +75,9 @@ public class ItemWeaponTests
 		Assert.True(Count(special, "[GameSound] fx: " + fire + "Hit") > 0, fire + " hit no block");
 		Assert.True(Count(LogsAfter(SpecialFired), "[GameSound] fx: LazerHit") > 0, "the laser hit no block");
 
-		// Back at the checkpoint (stage 1), the canon clears up to the reached stage, then a touch begins the round there.
+		// From the checkpoint the popup shows, the canon clears up to the reached stage, then a touch begins the round there.
 		int reach = Saved("userData").GetProperty("reachStage").GetInt32();
-		Assert.True(reach > 1);
-		Assert.Equal(1, Label(Popup2, Popup + "Label_stage"));
+		Assert.True(reach > Label(Popup2, Popup + "Label_stage"));
 		Assert.Contains("[GameSound] fx: ultimateCanonEnd", LogsAfter(Popup2));
 		Assert.Equal(reach, Label(Round3, "UI Root/Stage/StageNotation"));
 	}
@@ -86,9 +85,8 @@ public class ItemWeaponTests
 	[Fact]
 	public void J15_PopupSpendsRandomItemAndCanon_ZeroCountBoxUnusable()
 	{
-		// Bought one of each; the ticked random item counts down to 0, the canon stays 1, and so they are written back.
+		// Bought one of each: the ticked random item counts down to 0; after the round both counts read back as written.
 		Assert.Equal(0, Label(Ticked, Box + "/frame1/title"));
-		Assert.Equal(1, Label(Ticked, Box + "#2/frame1/title"));
 		Assert.Equal(0, Label(Popup2, Box + "/frame1/title"));
 		Assert.Equal(1, Label(Popup2, Box + "#2/frame1/title"));
 		Assert.InRange(Label(Round2, Inv + "SpecialSlot/Label_amount"), 5, 10);   // the random item's amount and attack

@@ -24,10 +24,10 @@ public class RoundTests
 		"show\nclick UI Root/Stage/PopUpScore(Clone)/BTN_Close\nwait 3\n" +             // 5: time over
 		"show\nquit\n").Output.Split("--- screen ---"));                                // 6: the shop
 
-	// The debug panel's start-stage slider puts the first round on stage 5, the boss.
+	// The debug panel's start-stage slider puts the first round on stage 5, the boss; the round runs out with no coins.
 	static readonly Lazy<string[]> Boss = new Lazy<string[]>(() => new StartRun().Run(
 		"wait 8\nclick DebugCanvas/TGL_Debug\nslide DebugCanvas/DebugPanel/SLD_StageSet 5\nclick DebugCanvas/TGL_Debug\n" +
-		"click UI Root/StartMenu/BTN_GameStart\nwait 3\nshow\ntouch 320 200\nwait 1\nshow\nquit\n").Output.Split("--- screen ---"));
+		"click UI Root/StartMenu/BTN_GameStart\nwait 3\nshow\ntouch 320 200\nwait 1\nshow\nwait 30\nshow\nquit\n").Output.Split("--- screen ---"));
 
 	static string Screen(string[] run, int k) { string p = run[k + 1]; return p.Substring(0, p.IndexOf("--- end ---")); }
 	static string LogsAfter(string[] run, int k) { string p = run[k + 1]; return p.Substring(p.IndexOf("--- end ---")); }
@@ -100,6 +100,8 @@ public class RoundTests
 		Assert.Contains(": TimeOver", LogsAfter(Round.Value, 5));
 		Assert.Contains("holdingCoin : " + total, LogsAfter(Round.Value, 5));
 		Assert.Equal(total, Label(Round.Value, 6, "Shop/UI_Shop/CoinInfo"));
+		Assert.Equal("Game Over", Label(Boss.Value, 2, Pop + "title_gameover"));	// no coins: no record
+		Assert.DoesNotContain("title_newrecord", Screen(Boss.Value, 2));
 	}
 
 	// One ball hit (550) and the minigun take a few hundredths off 10 x 2500 HP.
