@@ -27,9 +27,9 @@ public class UIStageNotation : MonoBehaviour
 			alphaAni.InversTweening(alphaAni.m_fFirst_StartDelay + stageTime, event_EndAlphaTween);
 		};
 		uiReact.goToShop += () => { 
-			// Assumes a fade has already been created; GTween is null until the first tween
-			// begins.
-			alphaAni.GTween.enabled = false; 
+			// GTween is null until the first tween begins (a returning player's title tap goes
+			// straight to the shop).
+			if (alphaAni.GTween != null) alphaAni.GTween.enabled = false; 
 			gameObject.SetActive(false);
 		};
 		gameFlow.nextStage += () => {

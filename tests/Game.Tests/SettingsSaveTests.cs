@@ -59,6 +59,7 @@ public class SettingsSaveTests : IClassFixture<SettingsSaveTests.Runs>
 		Assert.Contains("[!] DAY - SameDay", r.B[0]);
 		Assert.DoesNotContain("reset to default", r.B[0]);
 		Assert.StartsWith("04:", Countdown(Screen(r.B, 1)));	// the ad's cool-down, from the saved start time
+		Assert.Contains("holdingCoin : ", string.Concat(r.B));	// the title tap took the returning player all the way into the shop (J3)
 	}
 
 	[Fact]
