@@ -17,24 +17,23 @@ public class ItemWeaponTests
 	static string Sweep(int laps) => string.Concat(Enumerable.Repeat(string.Concat(
 		new[] { 40, 120, 200, 280, 360, 440, 520, 600, 520, 440, 360, 280, 200, 120 }.Select(x => "move " + x + " 200\n")), laps));
 
-	// One player's session for the three jobs. Debug panel: weapons +10 levels, only the laser unlocked (so every dropped
-	// item is a laser), coins. Round 1 (first play) → shop: buy a random box and a canon box → restart popup: tick the random
-	// item → round 2: fire the special slot four times while sweeping to catch items, fire slot 0 → time over → shop →
-	// restart popup: the random box (now 0) and the canon → the canon run → touch. `show` k is screen k; after it, its logs.
-	const int Ticked = 1, Round2 = 2, Played2s = 3, SpecialFired = 4, Dead = 6, Popup2 = 8, Round3 = 9;
+	// One player's session for the three jobs. Debug panel: weapons +10 levels, the three weapons unlocked (so items drop),
+	// coins. Round 1 (first play) → shop: buy a random box and a canon box → restart popup: tick the random item → round 2:
+	// fire the special slot four times while sweeping to catch items, fire slot 0 → time over → shop → restart popup: the
+	// random box (now 0) and the canon → the canon run → touch. `show` k is screen k; after it come its logs.
+	const int Ticked = 1, Round2 = 2, SpecialFired = 3, Dead = 5, Popup2 = 7, Round3 = 8;
 	static readonly Lazy<(StartRun run, string[] parts)> Session = new Lazy<(StartRun, string[])>(() =>
 	{
 		StartRun run = new StartRun().Run(
 			"wait 8\nclick DebugCanvas/TGL_Debug\nclick DebugCanvas/DebugPanel/BTN_ItemLevelUp\nclick DebugCanvas/DebugPanel/BTN_UnLockLazer\n" +
-			"click DebugCanvas/DebugPanel/BTN_GetCoin\nclick DebugCanvas/TGL_Debug\n" +
+			"click DebugCanvas/DebugPanel/BTN_UnLockRocket\nclick DebugCanvas/DebugPanel/BTN_UnLockMachin\nclick DebugCanvas/DebugPanel/BTN_GetCoin\nclick DebugCanvas/TGL_Debug\n" +
 			"click UI Root/StartMenu/BTN_GameStart\nwait 3\ntouch 320 200\nmove 330 200\nrelease\nwait 32\n" +
 			"click UI Root/Stage/PopUpScore(Clone)/BTN_Close\nwait 6\n" +
 			"click Shop/UI_Shop/ListWindow/List_Item/Scroll/UIGrid/ListBox_Special1(Clone)/frame2\nclick Shop/UI_Shop/PopUpConfirmItemCount(Clone)/frame1/BTN_OK\n" +
 			"click Shop/UI_Shop/ListWindow/List_Item/Scroll/UIGrid/ListBox_Special1(Clone)#2/frame2\nclick Shop/UI_Shop/PopUpConfirmItemCount(Clone)/frame1/BTN_OK\n" +
 			"click Shop/UI_Shop/BTN_ReStart\nwait 0.1\nclick " + Box + "/frame2\n" +
 			"show\nclick " + Popup + "BTN_Start\nwait 3\n" +
-			"show\ntouch 320 200\nwait 2\n" +
-			"show\n" + string.Concat(Enumerable.Repeat("click " + Inv + "SpecialSlot/BTN_\n" + Sweep(16), 4)) + Sweep(8) +
+			"show\ntouch 320 200\n" + string.Concat(Enumerable.Repeat("click " + Inv + "SpecialSlot/BTN_\n" + Sweep(10), 4)) + Sweep(42) +
 			"show\nclick " + Inv + "Slot_0\n" + Sweep(8) +
 			"show\nrelease\nwait 8\n" +
 			"show\nwait 2\n" +
@@ -55,25 +54,26 @@ public class ItemWeaponTests
 	public void J13_CaughtItemFillsSlotThatFires_SpecialSlotSpendsItsAmount()
 	{
 		int amount = Label(Round2, Inv + "SpecialSlot/Label_amount");
-		Assert.Contains("PopSpecialInven amount : " + (amount - 1), LogsAfter(Played2s));
+		Assert.Contains("PopSpecialInven amount : " + (amount - 1), LogsAfter(Round2));
 		Assert.Equal(amount - 4, Label(SpecialFired, Inv + "SpecialSlot/Label_amount"));
 		Assert.Equal(Label(Round2, Inv + "SpecialSlot/Label_reinforce"), Label(SpecialFired, Inv + "SpecialSlot/Label_reinforce"));
-		// Only the laser drops: slot 0 holds a caught laser, and its click fires it.
-		Assert.True(Count(LogsAfter(SpecialFired), "[GameSound] fx: LazerFire") > 0, "slot 0 fired no laser");
+		// Slot 0 holds a caught item: its click fires that weapon.
+		Assert.Matches(@"fx: (Missile|RandomShot|Lazer)Fire", LogsAfter(SpecialFired));
 	}
 
 	[Fact]
 	public void J14_MinigunWhilePlaying_WeaponsHitBlocks_CanonClearsToReachedStage()
 	{
-		Assert.InRange(Count(LogsAfter(Round2), "[GameSound] fx: MinigunFire"), 9, 11);   // 2 s at one shot per 0.2 s
+		Assert.InRange(Count(LogsAfter(SpecialFired), "[GameSound] fx: MinigunFire"), 8, 11);   // 112 frames, a shot per 0.2 s
 		Assert.Contains("[popup] UI Root/Stage/PopUpScore(Clone)", Screen(Dead));
 		Assert.Equal(0, Count(LogsAfter(Dead), "[GameSound] fx: MinigunFire"));          // dead: no more shots
 
-		// The special slot's weapon (a random type) and the laser of slot 0 hit blocks.
-		string special = LogsAfter(Played2s);
-		string fire = Regex.Match(special, @"fx: (Missile|RandomShot|Lazer)Fire").Groups[1].Value;
-		Assert.True(Count(special, "[GameSound] fx: " + fire + "Hit") > 0, fire + " hit no block");
-		Assert.True(Count(LogsAfter(SpecialFired), "[GameSound] fx: LazerHit") > 0, "the laser hit no block");
+		// The weapons of the special slot and of slot 0 (random types: rockets, machine gun, laser) hit blocks.
+		foreach (string fired in new[] { LogsAfter(Round2), LogsAfter(SpecialFired) })
+		{
+			string weapon = Regex.Match(fired, @"fx: (Missile|RandomShot|Lazer)Fire").Groups[1].Value;
+			Assert.True(Count(fired, "[GameSound] fx: " + weapon + "Hit") > 0, weapon + " hit no block");
+		}
 
 		// From the checkpoint the popup shows, the canon clears up to the reached stage, then a touch begins the round there.
 		int reach = Saved("userData").GetProperty("reachStage").GetInt32();
