@@ -243,7 +243,6 @@ namespace UnityEngine
 		public Vector3 localPosition { get => lpos; set => lpos = value; }
 		public Vector3 localScale { get => lscale; set => lscale = value; }
 		public Quaternion localRotation { get => lrot; set => lrot = value; }
-		public Vector3 localEulerAngles { get => lrot.eulerAngles; set => lrot = Quaternion.Euler(value); }
 		public Vector3 lossyScale => parentT == null ? lscale : Vector3.Scale(parentT.lossyScale, lscale);
 		public Quaternion rotation
 		{
@@ -263,7 +262,6 @@ namespace UnityEngine
 			return new Vector3(Div(l.x, s.x), Div(l.y, s.y), Div(l.z, s.z));
 		}
 		public Vector3 up => rotation * Vector3.up;
-		public Vector3 right => rotation * new Vector3(1, 0, 0);
 		public Vector3 forward => rotation * Vector3.forward;
 
 		public void Rotate(Vector3 euler) => Rotate(euler, Space.Self);
@@ -279,13 +277,9 @@ namespace UnityEngine
 			position = point + q * (position - point);
 			rotation = q * rotation;
 		}
-		public void Translate(Vector3 d) => position += rotation * d;
 	}
 
-	public class RectTransform : Transform
-	{
-		public Vector2 sizeDelta, anchoredPosition;
-	}
+	public class RectTransform : Transform { }
 
 	public class Behaviour : Component
 	{

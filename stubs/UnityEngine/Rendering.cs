@@ -101,7 +101,6 @@ namespace UnityEngine
 	{
 		readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
 		public void SetBool(string n, bool v) => bools[n] = v;
-		public bool GetBool(string n) => bools.TryGetValue(n, out bool v) && v;
 	}
 
 	public class AudioClip : Object { }

@@ -30,14 +30,13 @@ namespace UnityEngine
 	{
 		static readonly Queue<KeyValuePair<TouchPhase, Vector2>> pending = new Queue<KeyValuePair<TouchPhase, Vector2>>();
 		static readonly List<Touch> touches = new List<Touch>();
-		static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>();
 		public static int touchCount => touches.Count;
 		public static Touch GetTouch(int index) => touches[index];
-		public static bool GetKey(KeyCode key) => keys.Contains(key);
+		// the host's input is one finger on the screen: no key is ever held
+		public static bool GetKey(KeyCode key) => false;
 
 		/// <summary>Host: one finger's events, one of them seen per frame (Began, Moved, Ended).</summary>
 		public static void HostTouch(TouchPhase phase, Vector2 position) => pending.Enqueue(new KeyValuePair<TouchPhase, Vector2>(phase, position));
-		public static void HostKey(KeyCode key, bool down) { if (down) keys.Add(key); else keys.Remove(key); }
 
 		internal static void BeginFrame()
 		{
