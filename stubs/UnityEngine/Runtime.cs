@@ -86,7 +86,7 @@ namespace UnityEngine
 	{
 		public static string deviceModel => System.Runtime.InteropServices.RuntimeInformation.OSArchitecture + " PC";
 		public static string deviceName => Environment.MachineName;
-		public static string deviceUniqueIdentifier => Environment.MachineName.GetHashCode().ToString("x8");
+		public static string deviceUniqueIdentifier => Convert.ToHexString(System.Security.Cryptography.SHA1.HashData(System.Text.Encoding.UTF8.GetBytes(File.Exists("/etc/machine-id") ? File.ReadAllText("/etc/machine-id").Trim() : Environment.MachineName))).ToLowerInvariant();
 		public static string operatingSystem => System.Runtime.InteropServices.RuntimeInformation.OSDescription;
 		public static string processorType => System.Runtime.InteropServices.RuntimeInformation.ProcessArchitecture.ToString();
 		public static int processorCount => Environment.ProcessorCount;
