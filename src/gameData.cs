@@ -665,8 +665,8 @@ public class gameData
                 }
                 else
                 {
-                    randomItemSecond = 60 - randomItemAverTimeDiff.Seconds;
-                    randomItemMinute = 5 - randomItemAverTimeDiff.Minutes - 1;
+                    randomItemSecond = (300 - (int)randomItemAverTimeDiff.TotalSeconds) % 60;
+                    randomItemMinute = (300 - (int)randomItemAverTimeDiff.TotalSeconds) / 60;
                 }
             }
         }
@@ -686,8 +686,8 @@ public class gameData
                 }
                 else
                 {
-                    canonItemSecond = 60 - canonItemAverTimeDiff.Seconds;
-                    canonItemMinute = 5 - canonItemAverTimeDiff.Minutes - 1;
+                    canonItemSecond = (300 - (int)canonItemAverTimeDiff.TotalSeconds) % 60;
+                    canonItemMinute = (300 - (int)canonItemAverTimeDiff.TotalSeconds) / 60;
                 }
             }
         }
