@@ -3,9 +3,6 @@ using UnityEngine;
 
 public class UIGrid : MonoBehaviour
 {
-	public enum Arrangement { Horizontal, Vertical }
-
-	public Arrangement arrangement = Arrangement.Horizontal;
 	public int maxPerLine;
 	public float cellWidth = 200f;
 	public float cellHeight = 200f;
@@ -21,10 +18,7 @@ public class UIGrid : MonoBehaviour
 			if (!t.gameObject.activeSelf) continue;
 			int line = maxPerLine > 0 ? i / maxPerLine : 0;
 			int pos = maxPerLine > 0 ? i % maxPerLine : i;
-			float z = t.localPosition.z;
-			t.localPosition = arrangement == Arrangement.Horizontal
-				? new Vector3(pos * cellWidth, -line * cellHeight, z)
-				: new Vector3(line * cellWidth, -pos * cellHeight, z);
+			t.localPosition = new Vector3(pos * cellWidth, -line * cellHeight, t.localPosition.z);
 			i++;
 		}
 	}

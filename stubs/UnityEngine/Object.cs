@@ -162,7 +162,6 @@ namespace UnityEngine
 			if (deep) foreach (Transform c in go.transform.children) { GameObject f = FindDeep(c.gameObject, name, true); if (f != null) return f; }
 			return null;
 		}
-		public bool CompareTag(string t) => tag == t;
 	}
 
 	public class Component : Object
@@ -177,8 +176,6 @@ namespace UnityEngine
 		public T GetComponentInChildren<T>(bool includeInactive = false) => gameObject.GetComponentInChildren<T>(includeInactive);
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) => gameObject.GetComponentsInChildren<T>(includeInactive);
 		public T GetComponentInParent<T>() => gameObject.GetComponentInParent<T>();
-		public void SendMessage(string methodName, object value = null) => gameObject.SendMessage(methodName, value);
-		public bool CompareTag(string t) => gameObject.tag == t;
 	}
 
 	public enum Space { World, Self }
@@ -202,7 +199,6 @@ namespace UnityEngine
 		public int childCount => children.Count;
 		public Transform GetChild(int i) => children[i];
 		public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
-		public int GetSiblingIndex() => parentT == null ? 0 : parentT.children.IndexOf(this);
 
 		public void SetParent(Transform p) => SetParent(p, true);
 		public void SetParent(Transform p, bool worldPositionStays)
@@ -323,7 +319,6 @@ namespace UnityEngine
 			foreach (Coroutine co in coroutines.ToArray()) if (co.root == routine) StopCoroutine(co);
 		}
 		public void StopAllCoroutines() { foreach (Coroutine co in coroutines.ToArray()) StopCoroutine(co); }
-		public static void print(object message) => Debug.Log(message);
 	}
 
 	public class YieldInstruction { }
@@ -333,13 +328,6 @@ namespace UnityEngine
 	{
 		internal readonly float seconds;
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
-	}
-	public abstract class CustomYieldInstruction : IEnumerator
-	{
-		public abstract bool keepWaiting { get; }
-		public object Current => null;
-		public bool MoveNext() => keepWaiting;
-		public void Reset() { }
 	}
 
 	public sealed class Coroutine : YieldInstruction
@@ -362,7 +350,6 @@ namespace UnityEngine
 				case WaitForFixedUpdate _: return phase == 1;
 				case Coroutine c: return phase == 0 && c.done;
 				case AsyncOperation op: return phase == 0 && op.isDone;
-				case CustomYieldInstruction cy: return phase == 0 && !cy.keepWaiting;
 				default: return phase == 0;
 			}
 		}
@@ -377,7 +364,7 @@ namespace UnityEngine
 				catch (Exception e) { Debug.LogException(e); done = true; break; }
 				if (!more) { stack.Pop(); continue; }
 				object y = top.Current;
-				if (y is IEnumerator nested && !(y is CustomYieldInstruction)) { stack.Push(nested); continue; }
+				if (y is IEnumerator nested) { stack.Push(nested); continue; }
 				wait = y;
 				if (y is WaitForSeconds ws) resumeAt = Time.time + ws.seconds;
 				return;
@@ -393,7 +380,6 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.Field, AllowMultiple = true)] public class HeaderAttribute : PropertyAttribute { public HeaderAttribute(string header) { } }
 	public class TooltipAttribute : PropertyAttribute { public TooltipAttribute(string tooltip) { } }
 	public class RangeAttribute : PropertyAttribute { public RangeAttribute(float min, float max) { } }
-	public class SpaceAttribute : PropertyAttribute { public SpaceAttribute() { } public SpaceAttribute(float h) { } }
 	public class ExecuteInEditMode : Attribute { }
 	public class RequireComponent : Attribute { public RequireComponent(Type t) { } }
 }

@@ -17,12 +17,12 @@ namespace UnityEngine
 	}
 
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-	public enum KeyCode { None = 0, Escape = 27, Space = 32 }
+	public enum KeyCode { None = 0, Escape = 27 }
 
 	public struct Touch
 	{
 		public int fingerId;
-		public Vector2 position, deltaPosition;
+		public Vector2 position;
 		public TouchPhase phase;
 	}
 
@@ -46,12 +46,12 @@ namespace UnityEngine
 				if (e.Key == TouchPhase.Began) { touches.Clear(); touches.Add(new Touch { position = e.Value, phase = TouchPhase.Began }); }
 				else if (touches.Count > 0)
 				{
-					Touch t = touches[0]; t.deltaPosition = e.Value - t.position; t.position = e.Value; t.phase = e.Key; touches[0] = t;
+					Touch t = touches[0]; t.position = e.Value; t.phase = e.Key; touches[0] = t;
 				}
 			}
 			else if (touches.Count > 0)
 			{
-				Touch t = touches[0]; t.phase = TouchPhase.Stationary; t.deltaPosition = Vector2.zero; touches[0] = t;
+				Touch t = touches[0]; t.phase = TouchPhase.Stationary; touches[0] = t;
 			}
 		}
 		internal static void EndFrame() { if (touches.Count > 0 && touches[0].phase == TouchPhase.Ended) touches.Clear(); }

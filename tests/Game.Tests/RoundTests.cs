@@ -299,7 +299,7 @@ public class RoundTests
 				Nor_Block b = Part<Nor_Block>("block");
 				b.m_BlockInfo.m_fMaxLife = maxLife;
 
-				UnityEngine.Random.InitState(8);
+				typeof(UnityEngine.Random).GetField("rng", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, new System.Random(8));
 				int drops = 0, tries = 1000;
 				for (int i = 0; i < tries; i++)
 				{

@@ -26,11 +26,10 @@ namespace UnityEngine.SceneManagement
 
 	public struct Scene
 	{
-		internal class Data { public string name; public bool loaded = true, valid = true; }
+		internal class Data { public string name; public bool valid = true; }
 		internal readonly Data data;
 		internal Scene(Data d) { data = d; }
 		public string name => data?.name;
-		public bool isLoaded => data != null && data.loaded;
 		public bool IsValid() => data != null && data.valid;
 		public GameObject[] GetRootGameObjects()
 		{
@@ -48,7 +47,6 @@ namespace UnityEngine.SceneManagement
 		static readonly List<AsyncOperation> queue = new List<AsyncOperation>();
 		public static event Events.UnityAction<Scene, LoadSceneMode> sceneLoaded;
 
-		public static Scene GetActiveScene() => new Scene(activeData);
 		public static bool SetActiveScene(Scene s) { if (!s.IsValid()) return false; activeData = s.data; return true; }
 		public static Scene GetSceneByName(string name) => new Scene(loaded.LastOrDefault(d => d.name == name) ?? queue.Select(q => q.data).FirstOrDefault(d => d.name == name));
 
@@ -57,7 +55,7 @@ namespace UnityEngine.SceneManagement
 		public static AsyncOperation LoadSceneAsync(string name, LoadSceneMode mode)
 		{
 			if (!Engine.scenes.ContainsKey(name)) { Debug.LogError("Scene '" + name + "' couldn't be loaded because it has not been added to the build settings"); return null; }
-			AsyncOperation op = new AsyncOperation { data = new Scene.Data { name = name, loaded = false }, mode = mode };
+			AsyncOperation op = new AsyncOperation { data = new Scene.Data { name = name }, mode = mode };
 			queue.Add(op);
 			return op;
 		}
@@ -71,7 +69,7 @@ namespace UnityEngine.SceneManagement
 		static void Unload(Scene.Data d)
 		{
 			foreach (GameObject g in new Scene(d).GetRootGameObjects()) Engine.DestroyNow(g);
-			d.loaded = d.valid = false;
+			d.valid = false;
 			loaded.Remove(d);
 			if (activeData == d) activeData = loaded.FirstOrDefault();
 		}
@@ -93,7 +91,6 @@ namespace UnityEngine.SceneManagement
 		{
 			if (!Engine.scenes.TryGetValue(d.name, out System.Action build)) { Debug.LogError("Scene '" + d.name + "' couldn't be loaded because it has not been added to the build settings"); return; }
 			if (mode == LoadSceneMode.Single) foreach (Scene.Data old in loaded.ToArray()) Unload(old);
-			d.loaded = true;
 			loaded.Add(d);
 			if (mode == LoadSceneMode.Single || activeData == null) activeData = d;
 			Engine.buildingScene = d;

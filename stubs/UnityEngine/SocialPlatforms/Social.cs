@@ -1,14 +1,11 @@
-// Stand-in for the Unity engine (not rebuilt): Social and its platform interfaces; reported scores and progress are kept in memory.
+// Stand-in for the Unity engine (not rebuilt): Social and its platform interfaces; reported scores and progress are logged.
 using System;
-using System.Collections.Generic;
 using UnityEngine.SocialPlatforms;
 
 namespace UnityEngine
 {
     public static class Social
     {
-        public static readonly List<string> Reported = new List<string>();
-
         public static ISocialPlatform Active { get; set; } = new Local();
 
         public static ILocalUser localUser { get { return Active.localUser; } }
@@ -26,7 +23,6 @@ namespace UnityEngine
         static void Report(string what, Action<bool> callback)
         {
             bool ok = localUser.authenticated;
-            if (ok) Reported.Add(what);
             Debug.Log("Social: " + what + (ok ? " reported" : " not reported (not signed in)"));
             if (callback != null) callback(ok);
         }

@@ -53,7 +53,6 @@ namespace UnityEngine.UI
 
 	public class ToggleGroup : MonoBehaviour
 	{
-		public bool allowSwitchOff;
 		[NonSerialized] internal readonly List<Toggle> toggles = new List<Toggle>();
 
 		internal void NotifyOn(Toggle on)
@@ -101,7 +100,7 @@ namespace UnityEngine.UI
 			set
 			{
 				Register();
-				if (!value && m_Group != null && !m_Group.allowSwitchOff && !m_Group.AnyOtherOn(this)) value = true;
+				if (!value && m_Group != null && !m_Group.AnyOtherOn(this)) value = true;
 				if (value == m_IsOn) return;
 				m_IsOn = value;
 				if (value && m_Group != null) m_Group.NotifyOn(this);
