@@ -244,6 +244,15 @@ public static class MainScene
 		note.stageNotation = note.gameObject.AddComponent<UILabel>();
 		Fade(note.gameObject, 0.3f);
 		note.stageTime = 1f;
+		// The stage progress bar: the bar's authored width is its full length, its left end at x -200; markers 0..5.
+		UIProgress progress = Add<UIProgress>("Progress", st);
+		UISprite reach = Add<UISprite>("ReachBar", progress.transform);
+		reach.width = 400;
+		reach.transform.localPosition = new Vector3(-200f, 0f, 0f);
+		progress.m_reachBar = reach.gameObject;
+		progress.m_reachEffect = Go("ReachEffect", progress.transform);
+		progress.m_section = new GameObject[6];
+		for (int i = 0; i < progress.m_section.Length; i++) progress.m_section[i] = Go("Section_" + i, progress.transform, false);
 		SecMinus minus = Add<SecMinus>("SecMinus", st);
 		minus.m_fMinusTime = gameConfig.rules_30Mod.penaltyTime;
 		minus.m_Label = Add<UILabel>("Label", minus.transform);

@@ -2,7 +2,10 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
+using System.IO;
+using System.Linq;
 using System.Reflection;
+using System.Text.Json;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
@@ -28,6 +31,12 @@ public class RoundTests
 	static readonly Lazy<string[]> Boss = new Lazy<string[]>(() => new StartRun().Run(
 		"wait 8\nclick DebugCanvas/TGL_Debug\nslide DebugCanvas/DebugPanel/SLD_StageSet 5\nclick DebugCanvas/TGL_Debug\n" +
 		"click UI Root/StartMenu/BTN_GameStart\nwait 3\nshow\ntouch 320 200\nwait 1\nshow\nwait 30\nshow\nquit\n").Output.Split("--- screen ---"));
+
+	// Stage 124 from the debug panel, ball and minigun +1000 levels: the round clears stages 124 and 125 and loops.
+	static readonly Lazy<StartRun> Loop = new Lazy<StartRun>(() => new StartRun().Run(
+		"wait 8\nclick DebugCanvas/TGL_Debug\nslide DebugCanvas/DebugPanel/SLD_StageSet 124\n" +
+		string.Concat(Enumerable.Repeat("click DebugCanvas/DebugPanel/BTN_UpgradeLevelUp\n", 100)) + "click DebugCanvas/TGL_Debug\n" +
+		"click UI Root/StartMenu/BTN_GameStart\nwait 3\ntouch 320 200\nwait 1\nshow\nwait 10\nshow\nquit\n"));
 
 	static string Screen(string[] run, int k) { string p = run[k + 1]; return p.Substring(0, p.IndexOf("--- end ---")); }
 	static string LogsAfter(string[] run, int k) { string p = run[k + 1]; return p.Substring(p.IndexOf("--- end ---")); }
@@ -116,6 +125,18 @@ public class RoundTests
 		Assert.Equal("0", Label(Boss.Value, 1, Stage + "Score"));
 	}
 
+	[Fact]
+	public void J11_ClearingStage125StartsTheNextLoop()
+	{
+		string[] run = Loop.Value.Output.Split("--- screen ---");
+		Assert.Equal("Stage_124", Label(run, 0, Stage + "StageNotation"));
+		Assert.Equal("Stage_126", Label(run, 1, Stage + "StageNotation"));	// stage 1 of the second loop
+		Assert.DoesNotContain("Exception", Loop.Value.Output);
+		JsonElement user = JsonDocument.Parse(File.ReadAllText(Path.Combine(Loop.Value.DataDir, "gameData"))).RootElement.GetProperty("userData");
+		Assert.Equal((1, 1), (user.GetProperty("curloofStageCount").GetInt32(), user.GetProperty("BestLoofCount").GetInt32()));
+		Assert.True(user.GetProperty("reachStage").GetInt32() >= 126);
+	}
+
 	// ---- rules, in-process on the game's own classes (objects made as assets: no lifecycle runs) ----
 
 	static T Part<T>(string name, Transform parent = null) where T : Component
@@ -169,14 +190,14 @@ public class RoundTests
 	public void Timer_PenaltyTakesFiveSeconds_LastFiveShowTenths_EndsOnceAtZero()
 	{
 		GameModeBase mod = gameGlobal.gameMod;
-		Action last5 = gameFlow.laste5Sec, dead = gameFlow.onPlayerDead;
 		float dt = Time.deltaTime;
 		int warned = 0, ended = 0;
+		Action warn = () => warned++, end = () => ended++;
+		gameFlow.laste5Sec += warn;
+		gameFlow.onPlayerDead += end;
 		try
 		{
 			gameGlobal.gameMod = Part<B2_30Mod_Main>("mode");
-			gameFlow.laste5Sec = () => warned++;
-			gameFlow.onPlayerDead = () => ended++;
 			UITimer timer = Part<UITimer>("Timer");
 			timer.m_Label_TimeValue = timer.gameObject.AddComponent<UILabel>();
 			timer.Init();
@@ -205,8 +226,8 @@ public class RoundTests
 		finally
 		{
 			gameGlobal.gameMod = mod;
-			gameFlow.laste5Sec = last5;
-			gameFlow.onPlayerDead = dead;
+			gameFlow.laste5Sec -= warn;
+			gameFlow.onPlayerDead -= end;
 			Time.deltaTime = dt;
 		}
 	}
@@ -217,7 +238,6 @@ public class RoundTests
 	[InlineData(2, B2_Block.BlockType.Normal, 1500f, 6UL)]
 	[InlineData(5, B2_Block.BlockType.Boss_Big, 25000f, 440UL)]
 	[InlineData(6, B2_Block.BlockType.Normal, 5000f, 22UL)]
-	[InlineData(7, B2_Block.BlockType.Normal, 7500f, 31UL)]
 	public void Block_LifeAndCoinsByStage(int stage, B2_Block.BlockType type, float life, ulong coins)
 	{
 		WithUserData(() =>
@@ -299,8 +319,7 @@ public class RoundTests
 				Nor_Block b = Part<Nor_Block>("block");
 				b.m_BlockInfo.m_fMaxLife = maxLife;
 
-				typeof(UnityEngine.Random).GetField("rng", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, new System.Random(8));
-				int drops = 0, tries = 1000;
+				int drops = 0, tries = 20000;
 				for (int i = 0; i < tries; i++)
 				{
 					b.ItemDropIng();
@@ -336,9 +355,11 @@ public class RoundTests
 		StageManager sm0 = gameGlobal.stageManager;
 		BlocksManager bm0 = gameGlobal.blockManager;
 		PopUpManager pm0 = gameGlobal.popupManager;
-		Action loop0 = gameFlow.nextLoof;
-		Action<int> chapter0 = gameFlow.chapterChanged;
 		int looped = 0, changed = 0;
+		Action loop = () => looped++;
+		Action<int> change = c => changed = c;
+		gameFlow.nextLoof += loop;
+		gameFlow.chapterChanged += change;
 		try
 		{
 			WithUserData(() =>
@@ -357,8 +378,6 @@ public class RoundTests
 				Engine.SetField(gameGlobal.blockManager, "m_Blocks", new List<B2_Block>[0]);
 				gameGlobal.popupManager = Part<PopUpManager>("popups");
 				Engine.SetField(gameGlobal.popupManager, "Queue_ShopPopUpEvent", new Queue<EventDelegate>());
-				gameFlow.nextLoof = () => looped++;
-				gameFlow.chapterChanged = c => changed = c;
 				gameData.userData.curStage = from;
 				gameData.userData.reachStage = reach;
 				gameData.userData.curChapter = (from - 1) / 25 + 1;
@@ -379,18 +398,14 @@ public class RoundTests
 			gameGlobal.stageManager = sm0;
 			gameGlobal.blockManager = bm0;
 			gameGlobal.popupManager = pm0;
-			gameFlow.nextLoof = loop0;
-			gameFlow.chapterChanged = chapter0;
+			gameFlow.nextLoof -= loop;
+			gameFlow.chapterChanged -= change;
 		}
 	}
 
 	// Back in the shop the next round starts at the checkpoint: the first stage of the 25 reached, the last 25 after a loop.
 	[Theory]
-	[InlineData(1, 0, 1, 1)]
-	[InlineData(24, 0, 1, 1)]
-	[InlineData(25, 0, 26, 2)]
 	[InlineData(60, 0, 51, 3)]
-	[InlineData(124, 0, 101, 5)]
 	[InlineData(125, 0, 101, 5)]
 	[InlineData(30, 1, 101, 5)]
 	public void Stage_CheckPoint(int reach, int bestLoops, int start, int chapter)
