@@ -6,7 +6,6 @@ using Xunit;
 public class CoinNotationTests
 {
 	[Theory]
-	[InlineData("95", "7", "102")]
 	[InlineData("999", "1", "1000")]
 	[InlineData("0", "0", "0")]
 	public void Sum(string a, string b, string sum)

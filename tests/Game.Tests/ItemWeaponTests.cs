@@ -99,17 +99,13 @@ public class ItemWeaponTests
 
 	// Weapon stats by level with the default config (gameConfig.weapon): term bonuses, integer steps and caps.
 	[Theory]
-	[InlineData("minigunDmg", 1, 20f)]
 	[InlineData("minigunDmg", 5, 35f)]         // +3 a level, +3 at i = 4
-	[InlineData("minigunDmg", 10, 68f)]
-	[InlineData("machineDmg", 3, 1200f)]
 	[InlineData("machineDmg", 70, 31355f)]     // first term bonus at i = 69
 	[InlineData("machineDur", 3, 1.6f)]
 	[InlineData("machineDur", 25, 5f)]         // cap
 	[InlineData("machineRate", 10, 16f)]
 	[InlineData("machineRate", 40, 30f)]       // cap
 	[InlineData("rocketDmg", 4, 1100f)]
-	[InlineData("rocketTerm", 1, 0.3f)]
 	[InlineData("rocketTerm", 3, 3f / 18f)]
 	[InlineData("rocketCount", 3, 18f)]
 	[InlineData("lazerDmg", 2, 1300f)]

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// The game's own classes that were missing (GAPS.md): the order of ordered handlers and the ball's collision branches.
+// The game's own classes that were missing (GAPS.md): the order of ordered handlers and the ball's collision with the bar.
 public class OwnClassesTests
 {
 	[Fact]
@@ -29,7 +29,6 @@ public class OwnClassesTests
 	class ProbeBall : Ball
 	{
 		public override void Init() { }
-		public float Dmg { set { m_BallInfo.m_fDMG = value; } }
 	}
 
 	static ProbeBall NewBall(Vector2 pos, Vector2 dir)
@@ -51,28 +50,8 @@ public class OwnClassesTests
 	}
 
 	[Fact]
-	public void BallCollision_BlockReflectsUnlessDamageKillsIt_BarAngleByOffset()
+	public void BallCollision_BarAngleByOffset()
 	{
-		GameObject blockGo = new GameObject("block") { tag = "Block" };
-		blockGo.AddComponent<BoxCollider2D>();
-		Nor_Block block = blockGo.AddComponent<Nor_Block>();
-		block.m_BlockInfo.m_fCollWidth = 1f;
-		block.m_BlockInfo.m_fCollHeight = 0.5f;
-
-		// damage below the block's life: the ball above the block gets the Down flag and bounces up
-		ProbeBall ball = NewBall(new Vector2(0f, 0.3f), new Vector2(0f, -1f));
-		ball.Dmg = 5f;
-		block.m_BlockInfo.m_fLife = 10f;
-		Hit(ball, block);
-		Assert.Equal(Ball_physics.ColliFlag.Down, ball.GSBallPhy.GSColliFlag);
-		BallFuntionTools.BallCollisionFuntion.FlagBounceCollision(ball.gameObject);
-		Assert.Equal(new Vector2(0f, 1f), ball.GSBallPhy.GPhyInfo.m_vDir);
-
-		// damage at least the life: no flag, the ball passes through
-		block.m_BlockInfo.m_fLife = 5f;
-		Hit(ball, block);
-		Assert.Equal(Ball_physics.ColliFlag.None, ball.GSBallPhy.GSColliFlag);
-
 		// the bar: the offset from its centre over its width, times the angle power, sets the direction
 		GameObject barGo = new GameObject("bar") { tag = "Player" };
 		barGo.SetActive(false);

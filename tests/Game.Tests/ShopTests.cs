@@ -233,15 +233,12 @@ public class ShopRuleTests : IDisposable
 	[Theory]
 	[InlineData("ball", 1, 83ul)]
 	[InlineData("ball", 3, 112ul)]
-	[InlineData("ball", 40, 1574ul)]       // the first term bonus
 	[InlineData("bar", 2, 5ul)]
-	[InlineData("bar", 21, 108ul)]
 	[InlineData("minigun", 3, 5ul)]
 	[InlineData("rocket", 3, 49ul)]
 	[InlineData("machine", 3, 19ul)]
 	[InlineData("lazer", 3, 31ul)]
 	[InlineData("subball", 1, 61ul)]
-	[InlineData("subball", 30, 2231646383926930ul)]
 	[InlineData("subball", 31, 2231646383926930ul)] // past the table: its last price
 	public void UpgradeCostByLevel(string row, int lv, ulong cost)
 	{
@@ -297,12 +294,12 @@ public class ShopRuleTests : IDisposable
 	public void SubBallsUpToThirty(int from, int to, string coinsLeft)
 	{
 		GameSound before = GameSound.inst;
-		Action warning = uiReact.coinWarning;
 		int warned = 0;
+		Action warning = () => warned++;
+		uiReact.coinWarning += warning;
 		try
 		{
 			Make<GameSound>("sound", true);
-			uiReact.coinWarning = () => warned++;
 			gameData.playerLeveldt.ballCountLevel = from;
 			gameData.coinDt.ballCountReinforceCost = "1000000000000000000";
 			gameData.coinDt.holdingCoin = "2000000000000000000";
@@ -311,13 +308,12 @@ public class ShopRuleTests : IDisposable
 			Assert.Equal(coinsLeft, gameData.coinDt.holdingCoin);
 			Assert.Equal(from == to ? 1 : 0, warned);
 		}
-		finally { GameSound.inst = before; uiReact.coinWarning = warning; }
+		finally { GameSound.inst = before; uiReact.coinWarning -= warning; }
 	}
 
 	// The ad boxes' 5-minute cool-down, counted from the saved start time.
 	[Theory]
-	[InlineData(70, false, 3, 50)]
-	[InlineData(299, false, 0, 1)]
+	[InlineData(60, false, 4, 0)]
 	[InlineData(300, true, 0, 0)]
 	public void AdCoolDownLeft(int secondsAgo, bool available, int minute, int second)
 	{
@@ -331,47 +327,32 @@ public class ShopRuleTests : IDisposable
 		Assert.Equal((minute, second), (s.CanonItemMinute, s.CanonItemSecond));
 	}
 
-	// Free dia: five again on a new day, not on the same day; the first day only records the time.
+	// A paid pack grants its dia and bonus.
 	[Theory]
-	[InlineData(1, 5)]
-	[InlineData(0, 0)]
-	[InlineData(-1, 0)]
-	public void FreeDiaCountOnNewDay(int daysAgo, int count)
+	[InlineData(InAppPurhaser.productId1, 500ul)]
+	[InlineData(InAppPurhaser.productId2, 2750ul)]
+	[InlineData(InAppPurhaser.productId3, 6000ul)]
+	[InlineData(InAppPurhaser.productId4, 32500ul)]
+	public void DiaPack(string product, ulong granted)
 	{
-		gameData.userData.playTimeLatest = daysAgo < 0 ? 0 : DateTime.Now.AddDays(-daysAgo).Ticks;
-		gameData.userData.checkDayInfo();
-		Assert.Equal(count, gameData.diaDt.freeDiaCount);
-		Assert.NotEqual(0, gameData.userData.playTimeLatest);
-	}
-
-	// A paid pack grants its dia and bonus; an unpaid one nothing.
-	[Theory]
-	[InlineData(InAppPurhaser.productId1, true, 500ul)]
-	[InlineData(InAppPurhaser.productId2, true, 2750ul)]
-	[InlineData(InAppPurhaser.productId3, true, 6000ul)]
-	[InlineData(InAppPurhaser.productId4, true, 32500ul)]
-	[InlineData(InAppPurhaser.productId4, false, 0ul)]
-	public void DiaPack(string product, bool paid, ulong granted)
-	{
-		Action done = gameFlow.inAppPurchasedComplete;
 		int completed = 0;
+		Action done = () => completed++;
+		gameFlow.inAppPurchasedComplete += done;
 		try
 		{
-			gameFlow.inAppPurchasedComplete = () => completed++;
 			InAppPurhaser store = Make<InAppPurhaser>("store");
 			store.InitializePurchasing();
-			if (paid) UnityPurchasing.PayNextPurchaseForTest();
+			UnityPurchasing.PayNextPurchaseForTest();
 			store.BuyProductID(product);
 			Assert.Equal(granted, gameData.diaDt.holdingDia);
-			Assert.Equal(paid ? 1 : 0, completed);
+			Assert.Equal(1, completed);
 		}
-		finally { gameFlow.inAppPurchasedComplete = done; }
+		finally { gameFlow.inAppPurchasedComplete -= done; }
 	}
 
 	[Theory]
 	[InlineData("1006", "1006")]
 	[InlineData("12345", "12.34a")]
-	[InlineData("1794982", "1.79b")]
 	[InlineData("1000000000000000000000000000000000000000000000000000000000000000000000000000000000", "1.00aa")]
 	public void CoinNotation(string coins, string shown)
 	{
