@@ -11,9 +11,6 @@ public static class MainScene
 
 	public static void Build()
 	{
-		// NGUI's text table (Resources/Localization; the game's texts are not rebuilt): placeholders for the keys the shop
-		// formats with a number, so the number shows; any other key shows as itself.
-		Resources.Add("Localization", new TextAsset("KEY,English\nPlayPopup2,PlayPopup2 {0}\nUlmtimateCannon_Noti,UlmtimateCannon_Noti {0}\nPointPurchase_Slot2,PointPurchase_Slot2 {0}\n"));
 		// First: AppMain's Awake loads the save and the config that later Awakes and Starts read.
 		AppMain_Breaker2 app = Go("AppMain").AddComponent<AppMain_Breaker2>();
 		Go("GameSound").AddComponent<GameSound>();

@@ -49,7 +49,7 @@ public class RoundTests
 	{
 		Assert.Equal("30", Label(Round.Value, 1, Stage + "Timer"));
 		Assert.Equal("0", Label(Round.Value, 1, Stage + "Score"));
-		Assert.Equal("Tutorial", Label(Round.Value, 1, Stage + "Tutorial/text"));
+		Assert.Equal("Touch and drag to move the bar", Label(Round.Value, 1, Stage + "Tutorial/text"));
 		Assert.Equal("Stage_1", Label(Round.Value, 2, Stage + "StageNotation"));
 	}
 

@@ -134,11 +134,11 @@ public class ServicesDebugTests
 		Assert.Contains("UI Root/Stage/Score: 0\n", s[1]);	// at a tenth of the speed the ball has not reached a block yet
 		Assert.Contains("\n1000000 + ", run.Output);	// coins reset, +1,000,000, then the round's coins banked
 		Assert.Contains("Shop/UI_Shop/DiaInfo: 200", s[2]);
-		Assert.Contains("ListBox_Normal(Clone)#2/frame1/title: MachineGun_name LV.11", s[2]);
-		Assert.Contains("ListBox_Normal(Clone)/frame1/title: Ball_name LV.1\n", s[3]);
+		Assert.Contains("ListBox_Normal(Clone)#2/frame1/title: Machine Gun LV.11", s[2]);
+		Assert.Contains("ListBox_Normal(Clone)/frame1/title: Ball LV.1\n", s[3]);
 		Assert.Contains("[GameSound] music: shop_bgm_1", run.Output);
 		Assert.Contains("[GameSound] music: game_bgm_1", run.Output);
-		Assert.Contains("PopUpMessageConfirm(Clone)/frame1/title: Setting_Help", s[4]);
+		Assert.Contains("PopUpMessageConfirm(Clone)/frame1/title: Help", s[4]);
 		Assert.DoesNotContain("WebViewObject", run.Output);
 		Assert.Contains("UI Root/Stage/StageNotation: Stage_4", s[5]);
 	}

@@ -12,9 +12,10 @@ public class SettingsSaveTests : IClassFixture<SettingsSaveTests.Runs>
 	const string Open = "click Shop/UI_Shop/BTN_Setting\nwait 1\n", Close = "click Shop/UI_Shop/PopUpSetting(Clone)/BTN_Close\n",
 		Set = "click Shop/UI_Shop/PopUpSetting(Clone)/frame1/Setting/SET_", Lang = "click Shop/UI_Shop/PopUpSetting(Clone)/frame1/Language/SET_";
 
-	// A: 1 round start, 2 round on, 3 score; settings save, upgrade, 4; load, five languages, 5; achievements, leaderboard,
-	// client centre, credit, 6; tap, 7 shop; random box ad, 8; pause/resume, 9; mute BGM and effects, 10; reopen, 11.
-	// B: 1 the shop after the title, 2 a round started from it.
+	// A: 1 round start, 2 round on, 3 score; settings save, upgrade, 4; load, five languages (English last), 5; achievements,
+	// leaderboard, client centre, credit, 6; tap, 7 shop; random box ad, 8; pause/resume, 9; mute BGM and effects, 10;
+	// reopen, 11; Language → Korean, back, 12; Language → Japanese, back, 13.
+	// B (system language Japanese): 1 the shop after the title, 2 a round started from it.
 	public class Runs
 	{
 		public readonly string[] A, B;
@@ -25,13 +26,14 @@ public class SettingsSaveTests : IClassFixture<SettingsSaveTests.Runs>
 			StartRun run = new StartRun().Run("wait 8\nclick UI Root/StartMenu/BTN_GameStart\nwait 3\nshow\ntouch 320 200\nwait 0.1\nmove 330 200\nrelease\nwait 2\nshow\nwait 40\nshow\n"
 				+ "click UI Root/Stage/PopUpScore(Clone)/BTN_Close\nwait 5\n" + Open + Set + "save/BTN\n" + Close
 				+ "click Shop/UI_Shop/SelectButtons/BTN_Upgrade\nwait 2\nclick Shop/UI_Shop/ListWindow/List_Upgrade/Scroll/UIGrid/ListBox_Normal(Clone)/frame2\nwait 1\nshow\n"
-				+ Open + Set + "load/BTN\n" + Set + "language/BTN\nwait 1\n" + Lang + "Korean/BTN\n" + Lang + "Japanese/BTN\n" + Lang + "English/BTN\n" + Lang + "Chinese/BTN\n" + Lang + "Taiwanese/BTN\nwait 1\nshow\n"
+				+ Open + Set + "load/BTN\n" + Set + "language/BTN\nwait 1\n" + Lang + "Korean/BTN\n" + Lang + "Japanese/BTN\n" + Lang + "Chinese/BTN\n" + Lang + "Taiwanese/BTN\n" + Lang + "English/BTN\nwait 1\nshow\n"
 				+ Close + Set + "achievement/BTN\n" + Set + "readerBoard/BTN\n" + Set + "clientCentre/BTN\nclick Shop/UI_Shop/BTN_WebClose\n" + Set + "credit/BTN\nwait 10\nshow\n"
 				+ "click UI Root/Credit/BTN_bkg\nwait 5\nshow\n" + Close + "click Shop/UI_Shop/SelectButtons/BTN_Item\nwait 1\nclick Shop/UI_Shop/ListWindow/List_Item/Scroll/UIGrid/ListBox_Special1(Clone)/frame3\nwait 60\nshow\n"
-				+ "pause\nwait 3\nresume\nwait 2\nshow\n" + Open + Set + "bgmSND/BTN\n" + Set + "fxSND/BTN\n" + Close + "wait 1\nshow\n" + Open + "show\nquit\n");
+				+ "pause\nwait 3\nresume\nwait 2\nshow\n" + Open + Set + "bgmSND/BTN\n" + Set + "fxSND/BTN\n" + Close + "wait 1\nshow\n" + Open + "show\n"
+				+ Set + "language/BTN\nwait 1\n" + Lang + "Korean/BTN\n" + Close + "wait 1\nshow\n" + Set + "language/BTN\nwait 1\n" + Lang + "Japanese/BTN\n" + Close + "wait 1\nshow\nquit\n");
 			A = run.Output.Split("--- screen ---");
 			OutB = run.Run("wait 8\nclick UI Root/StartMenu/BTN_GameStart\nwait 5\nshow\nclick Shop/UI_Shop/BTN_ReStart\nwait 1\n"
-				+ "click Shop/UI_Shop/PopUpCheckScroll(Clone)/frame1/BTN_Start\nwait 3\nshow\nquit\n").Output;
+				+ "click Shop/UI_Shop/PopUpCheckScroll(Clone)/frame1/BTN_Start\nwait 3\nshow\nquit\n", "Japanese").Output;
 			B = OutB.Split("--- screen ---");
 			StartRun empty = new StartRun();
 			File.WriteAllBytes(Path.Combine(empty.DataDir, "gameData"), new byte[0]);
@@ -66,7 +68,13 @@ public class SettingsSaveTests : IClassFixture<SettingsSaveTests.Runs>
 	public void J28_Settings_MuteKept_LanguagesRenewShop_ButtonsReachTheirJobs()
 	{
 		Assert.Equal(5, Regex.Matches(After(r.A, 4), "광고 정보 갱신").Count);
-		Assert.Contains("PopUpSetting(Clone)/frame1/Language/title: Setting_Language", Screen(r.A, 5));
+		Assert.Contains("PopUpSetting(Clone)/frame1/Language/title: Language", Screen(r.A, 5));
+		// Language → Korean, then Japanese: the settings and the shop's rows in that language; a start in Japanese too.
+		Assert.Contains("Setting/SET_save: 저장", Screen(r.A, 12));
+		Assert.Contains("ListBox_Special1(Clone)/frame1/title: 랜덤 박스", Screen(r.A, 12));
+		Assert.Contains("Setting/SET_save: セーブ", Screen(r.A, 13));
+		Assert.Contains("ListBox_Special1(Clone)/frame1/title: ランダムボックス", Screen(r.A, 13));
+		Assert.Contains("ListBox_Special1(Clone)#2/frame1/title: アルティメットキャノン", Screen(r.B, 1));
 		string buttons = After(r.A, 5);
 		Assert.Contains("Play Games: would open the achievements screen", buttons);
 		Assert.Contains("Play Games: would open the leaderboard screen", buttons);
@@ -84,16 +92,16 @@ public class SettingsSaveTests : IClassFixture<SettingsSaveTests.Runs>
 	{
 		string saved = Value(After(r.A, 3), @"coinDt Save(\d+)");
 		Assert.DoesNotContain("CoinInfo: " + saved + "\n", Screen(r.A, 4));
-		Assert.Contains("Ball_name LV.2", Screen(r.A, 4));
+		Assert.Contains("/frame1/title: Ball LV.2", Screen(r.A, 4));
 		Assert.Contains("CoinInfo: " + saved + "\n", Screen(r.A, 5));
-		Assert.Contains("Ball_name LV.1", Screen(r.A, 5));
+		Assert.Contains("/frame1/title: Ball LV.1", Screen(r.A, 5));
 
 		string pause = After(r.A, 8);
 		int s = pause.IndexOf("- gameData Saved"), l = pause.IndexOf("[gameData] !! Data loaded from file!"), d = pause.IndexOf("[!] DAY - SameDay");
 		Assert.True(s >= 0 && s < l && l < d);
 		Assert.True(string.CompareOrdinal(Countdown(Screen(r.A, 9)), Countdown(Screen(r.A, 8))) > 0);	// restarted from the reloaded time
 
-		string quit = Value(After(r.A, 11), @"coinDt Save(\d+)\s+diaDt Save\d+\s+- gameData Saved\s+OnApplicationQuit");
+		string quit = Value(After(r.A, 13), @"coinDt Save(\d+)\s+diaDt Save\d+\s+- gameData Saved\s+OnApplicationQuit");
 		Assert.Contains("- coinDt Load: " + quit, r.B[0]);
 		Assert.Contains("CoinInfo: " + quit + "\n", Screen(r.B, 1));
 
@@ -114,7 +122,7 @@ public class SettingsSaveTests : IClassFixture<SettingsSaveTests.Runs>
 	[Fact]
 	public void J31_Tutorial_ShownOnFirstPlayUntilTheFirstTouch_NotLater()
 	{
-		Assert.Contains("UI Root/Stage/Tutorial/text: Tutorial", Screen(r.A, 1));
+		Assert.Contains("UI Root/Stage/Tutorial/text: Touch and drag to move the bar", Screen(r.A, 1));
 		Assert.DoesNotContain("Tutorial", Screen(r.A, 2));
 		Assert.Contains("UI Root/Stage/Timer", Screen(r.B, 2));
 		Assert.DoesNotContain("Tutorial", Screen(r.B, 2));

@@ -72,17 +72,17 @@ public class ShopTests
 	public void J18_RowsFromTemplatesTabsAndQueuedPopups()
 	{
 		string item = Screen(Session.Value.visit, 1), upgrade = Screen(Session.Value.visit, 2);
-		Assert.Equal("RandomBox_name", At(item, RandomBox + "frame1/title"));
-		Assert.Equal("UltimateCannon_name", At(item, CanonBox + "frame1/title"));
+		Assert.Equal("Random Box", At(item, RandomBox + "frame1/title"));
+		Assert.Equal("Ultimate Cannon", At(item, CanonBox + "frame1/title"));
 		Assert.Equal("0 / 5", At(item, Rocket + "unLock/frame1Icon/text"));
 		Assert.Null(At(item, Upg + "/frame1/title"));
-		Assert.Equal("Ball_name LV.1", At(upgrade, Upg + "/frame1/title"));
-		Assert.Equal("MiniGun_name LV.1", At(upgrade, Upg + "#4/frame1/title"));
+		Assert.Equal("Ball LV.1", At(upgrade, Upg + "/frame1/title"));
+		Assert.Equal("Minigun LV.1", At(upgrade, Upg + "#4/frame1/title"));
 		Assert.Null(At(upgrade, RandomBox + "frame1/title"));
 		// Stages 6 and 11 reached in one round: after the intro their unlock popups come one at a time.
 		string first = Screen(StrongRound.Value, 1), next = Screen(StrongRound.Value, 2);
-		Assert.Equal("Missile_name", At(first, U + "PopUpUnlock(Clone)/frame1/title"));
-		Assert.Equal("MachineGun_name", At(next, U + "PopUpUnlock(Clone)/frame1/title"));
+		Assert.Equal("Missile", At(first, U + "PopUpUnlock(Clone)/frame1/title"));
+		Assert.Equal("Machine Gun", At(next, U + "PopUpUnlock(Clone)/frame1/title"));
 	}
 
 	[Fact]
@@ -91,14 +91,14 @@ public class ShopTests
 		string before = Screen(Session.Value.visit, 2), after = Screen(Session.Value.visit, 3);
 		// Sub-balls 61 + 273, the third (2341) fails; ball 83, bar 2, minigun 1.
 		Assert.Equal(Coins(before) - 420, Coins(after));
-		Assert.Equal("SubBall_name LV.3", At(after, Upg + "#2/frame1/title"));
+		Assert.Equal("Sub Ball LV.3", At(after, Upg + "#2/frame1/title"));
 		Assert.Equal("2341", At(after, Upg + "#2/frame2/text"));
-		Assert.Equal("PurchaseFailCoin", At(after, U + "PopUpPurchaseFail(Clone)/frame1/title"));
-		Assert.Equal("Ball_name LV.2", At(after, Upg + "/frame1/title"));
+		Assert.Equal("Not enough coins", At(after, U + "PopUpPurchaseFail(Clone)/frame1/title"));
+		Assert.Equal("Ball LV.2", At(after, Upg + "/frame1/title"));
 		Assert.Equal("97", At(after, Upg + "/frame2/text"));
-		Assert.Equal("PlayerBar_name LV.2", At(after, Upg + "#3/frame1/title"));
+		Assert.Equal("Bar LV.2", At(after, Upg + "#3/frame1/title"));
 		Assert.Equal("5", At(after, Upg + "#3/frame2/text"));
-		Assert.Equal("MiniGun_name LV.2", At(after, Upg + "#4/frame1/title"));
+		Assert.Equal("Minigun LV.2", At(after, Upg + "#4/frame1/title"));
 		Assert.Equal("3", At(after, Upg + "#4/frame2/text"));
 	}
 
@@ -106,11 +106,11 @@ public class ShopTests
 	public void J20_WeaponUnlockThenUpgrade()
 	{
 		string unlocked = Screen(Session.Value.visit, 4), upgraded = Screen(Session.Value.visit, 5);
-		Assert.Equal("Missile_name", At(unlocked, U + "PopUpUnlock(Clone)/frame1/title"));
+		Assert.Equal("Missile", At(unlocked, U + "PopUpUnlock(Clone)/frame1/title"));
 		Assert.Null(At(unlocked, Rocket + "unLock/frame1Icon/text"));
-		Assert.Equal("Missile_name LV.1", At(unlocked, Rocket + "frame1/title"));
+		Assert.Equal("Missile LV.1", At(unlocked, Rocket + "frame1/title"));
 		Assert.Equal("5", At(unlocked, Rocket + "frame2/text"));
-		Assert.Equal("Missile_name LV.2", At(upgraded, Rocket + "frame1/title"));
+		Assert.Equal("Missile LV.2", At(upgraded, Rocket + "frame1/title"));
 		Assert.Equal("26", At(upgraded, Rocket + "frame2/text"));
 		Assert.Equal(Coins(unlocked) - 5, Coins(upgraded));
 	}
@@ -120,7 +120,7 @@ public class ShopTests
 	{
 		string bought = Screen(Session.Value.visit, 6), restart = Session.Value.restart;
 		Assert.Equal(Coins(Screen(Session.Value.visit, 5)) - 43, Coins(bought));
-		Assert.Equal("RandomBox_name 2", At(bought, U + "PopUpConfirmItemCount(Clone)/frame1/explain1"));
+		Assert.Equal("Random Box 2", At(bought, U + "PopUpConfirmItemCount(Clone)/frame1/explain1"));
 		Assert.Matches("^04:5[0-9]$", At(bought, RandomBox + "frame3/text"));
 		// The next start: the cool-down goes on from the saved start time; no ad while it runs; on resume it is
 		// counted again from the wall clock (the 60 s waited are game time).
@@ -139,8 +139,8 @@ public class ShopTests
 		string one = Screen(Session.Value.visit, 7), broke = Screen(Session.Value.visit, 8), ad = Screen(Session.Value.visit, 9);
 		Assert.Equal("50", At(one, U + "DiaInfo"));
 		Assert.Equal("0", At(broke, U + "DiaInfo"));
-		Assert.Equal("PurchaseFailDia", At(broke, U + "PopUpPurchaseFail(Clone)/frame1/title"));
-		Assert.Equal("UltimateCannon_name 2", At(broke, U + "PopUpConfirmItemCount(Clone)/frame1/explain1"));
+		Assert.Equal("Not enough diamonds", At(broke, U + "PopUpPurchaseFail(Clone)/frame1/title"));
+		Assert.Equal("Ultimate Cannon 2", At(broke, U + "PopUpConfirmItemCount(Clone)/frame1/explain1"));
 		Assert.Matches("^04:5[0-9]$", At(ad, CanonBox + "frame3/text"));
 	}
 
@@ -160,7 +160,7 @@ public class ShopTests
 		string done = Screen(Session.Value.visit, 11);
 		Assert.Equal("25", At(done, U + "DiaInfo"));
 		Assert.Equal("888.88b", At(done, U + "CoinInfo"));
-		Assert.Equal("PointPurchase_Slot2 888888896", At(done, Store + "#2/frame1/text"));
+		Assert.Equal("Get 888888896 coins", At(done, Store + "#2/frame1/text"));
 	}
 
 	[Fact]
@@ -175,8 +175,8 @@ public class ShopTests
 	public void J26_InventoryCounts()
 	{
 		string inven = Screen(Session.Value.visit, 7);
-		Assert.Equal("PlayPopup2 2", At(inven, Inven + "/frame1/title"));
-		Assert.Equal("PlayPopup2 1", At(inven, Inven + "#2/frame1/title"));
+		Assert.Equal("Owned: 2", At(inven, Inven + "/frame1/title"));
+		Assert.Equal("Owned: 1", At(inven, Inven + "#2/frame1/title"));
 	}
 
 	[Fact]
