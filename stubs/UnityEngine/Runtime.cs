@@ -121,20 +121,15 @@ namespace UnityEngine
 
 	public static class Resources
 	{
-		static readonly Dictionary<string, Object> assets = new Dictionary<string, Object>();
-		/// <summary>Host: registers an asset under its Resources path.</summary>
-		public static void Add(string path, Object asset) { assets[path] = asset; }
 		public static Object Load(string path)
 		{
-			if (assets.TryGetValue(path, out Object o)) return o;
 			// A text file in a Resources folder of the game (e.g. src/Resources/Localization.csv), copied next to the program
 			string name = Path.Combine(AppContext.BaseDirectory, "Resources", path), dir = Path.GetDirectoryName(name);
 			string file = Directory.Exists(dir) ? Directory.EnumerateFiles(dir, Path.GetFileName(name) + ".*").FirstOrDefault() : null;
 			return file == null ? null : new TextAsset(File.ReadAllText(file));
 		}
 		public static Object[] FindObjectsOfTypeAll(Type type) =>
-			Engine.roots.SelectMany(r => r.GetComponentsInChildren<Component>(true)).Cast<Object>()
-				.Concat(assets.Values).Where(o => type.IsInstanceOfType(o)).ToArray();
+			Engine.roots.SelectMany(r => r.GetComponentsInChildren<Component>(true)).Where(o => type.IsInstanceOfType(o)).ToArray();
 	}
 
 	public static class JsonUtility
