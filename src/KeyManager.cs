@@ -108,13 +108,13 @@ public class KeyManager : MonoBehaviour
 		// Scene 좌표, 게임 오브젝트의 경우 Scene 좌표계로 설정
 
 		// 충돌 영역 비교
-		if(TouchPos.x <= maskingCollider.transform.position.x + maskingCollider.offset.x + maskingCollider.size.x)
+		if(TouchPos.x <= maskingCollider.transform.position.x + maskingCollider.offset.x + maskingCollider.size.x * 0.5f)
 		{
-			if(TouchPos.x >= maskingCollider.transform.position.x + maskingCollider.offset.x - maskingCollider.size.x)
+			if(TouchPos.x >= maskingCollider.transform.position.x + maskingCollider.offset.x - maskingCollider.size.x * 0.5f)
 			{
-				if(TouchPos.y <= maskingCollider.transform.position.y + maskingCollider.offset.y + maskingCollider.size.y)
+				if(TouchPos.y <= maskingCollider.transform.position.y + maskingCollider.offset.y + maskingCollider.size.y * 0.5f)
 				{
-					if(TouchPos.y >= maskingCollider.transform.position.y + maskingCollider.offset.y - maskingCollider.size.y)
+					if(TouchPos.y >= maskingCollider.transform.position.y + maskingCollider.offset.y - maskingCollider.size.y * 0.5f)
 					{
 						return true;
 					}				

@@ -87,7 +87,7 @@ public class Nor_Block : B2_Block
 	protected override void OnAttacked_UpdateObjectShape()
 	{
 		float fDmgPerSprite = m_BlockInfo.m_fMaxLife / m_BlockInfo.m_DmgSprite.Length;
-		while(fDmgPerSprite * (m_BlockInfo.m_DmgSprite.Length - m_BlockInfo.m_iCurSprite ) > m_BlockInfo.m_fLife)
+		while(fDmgPerSprite * (m_BlockInfo.m_DmgSprite.Length - m_BlockInfo.m_iCurSprite - 1) > m_BlockInfo.m_fLife)
 		{
 			m_BlockInfo.m_iCurSprite++;
 			if(m_BlockInfo.m_iCurSprite >= m_BlockInfo.m_DmgSprite.Length)

@@ -18,6 +18,7 @@ public class Player_Bar : MonoBehaviour {
 
     //*  Private Variables
     int m_iTweenMoveId;         // LeanTween 무빙을 실시한 인덱스
+    float m_fTweenMoveGoalX;    // the x that move goes to
     BoxCollider2D m_BXC2D;
     SpriteRenderer m_SRD;
     InvenTory m_INVEN;
@@ -197,6 +198,7 @@ public class Player_Bar : MonoBehaviour {
             0f
             );
 
+        m_fTweenMoveGoalX = goalPos.x;
         m_iTweenMoveId = LeanTween.moveX(gameObject, goalPos.x, gameConfig.timeDur.delayMin)
             .setEase(LeanTweenType.easeOutCubic)
             .setOnComplete(() => FinishMoveCallBack()).id;
@@ -226,9 +228,13 @@ public class Player_Bar : MonoBehaviour {
             return;
         }
 
+        // A move still running settles at its goal: the clamp checks there and takes over from the move.
+        float fSettleX = (m_iTweenMoveId != 0) ? m_fTweenMoveGoalX : transform.position.x;
+
         //* 오른쪽 제한
-        if (transform.position.x + m_PlayerInfo.m_fCollWidth * 0.5f > gameConfig.stage.maxStagePosx)
+        if (fSettleX + m_PlayerInfo.m_fCollWidth * 0.5f > gameConfig.stage.maxStagePosx)
         {
+            CheckTweeningCancel();
 
             float moveClampX;
             moveClampX = transform.position.x + m_PlayerInfo.m_fCollWidth * 0.5f - gameConfig.stage.maxStagePosx;
@@ -239,8 +245,9 @@ public class Player_Bar : MonoBehaviour {
             SetDir(tailPosition);
         }
         //* 왼쪽 제한
-        else if (transform.position.x - m_PlayerInfo.m_fCollWidth * 0.5f < gameConfig.stage.minStagePosx)
+        else if (fSettleX - m_PlayerInfo.m_fCollWidth * 0.5f < gameConfig.stage.minStagePosx)
         {
+            CheckTweeningCancel();
             float moveClampX = gameConfig.stage.minStagePosx - (transform.position.x - m_PlayerInfo.m_fCollWidth * 0.5f);
             Vector3 tailPosition = new Vector3(moveClampX, 0f, 0f);
             m_iTweenMoveId = LeanTween.moveX(gameObject, transform.position.x + moveClampX, gameConfig.timeDur.shortTime)

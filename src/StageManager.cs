@@ -189,7 +189,7 @@ public class StageManager : MonoBehaviour
 
     /// <summary>
     /// Shows the ChapterUnit stages from the current one on. Each later stage starts intervalSize
-    /// times larger and tweens up by a factor that also grows by intervalSize. Example: with
+    /// times larger and tweens up by the same factor, intervalSize^(viewStageCount-1). Example: with
     /// intervalSize 2 and viewStageCount 3, the first stage goes from 1/4 to 1, the next from 1/2
     /// to 2. It clears m_CRTscrolling when done, which is the signal GotoStageCheckPoint2 waits
     /// for.
@@ -200,7 +200,7 @@ public class StageManager : MonoBehaviour
 		float _fToSize = Mathf.Pow( intervalSize, viewStageCount - 1 );
         float _fSize = 1f / _fToSize;
 
-        // Stages missing from the table are skipped, but the size factors still advance so the
+        // Stages missing from the table are skipped, but the start size still advances so the
         // spacing stays regular.
         for ( int i = gameData.userData.curStage; i <  gameData.userData.curStage + gameConfig.stage.ChapterUnit; ++i )
 		{
@@ -221,7 +221,6 @@ public class StageManager : MonoBehaviour
 				);
 			}
 			_fSize *= intervalSize;
-			_fToSize *= intervalSize;
 			_restTime+= Time.deltaTime;
 		}
 		yield return new WaitForSeconds( delayTime+finishTime);

@@ -32,7 +32,7 @@ public static class MainScene
 		StageManager stages = Go("StageManager").AddComponent<StageManager>();
 		stages.delayTime = 0.3f;
 		stages.finishTime = 1f;
-		stages.intervalSize = 1.58f;	// the next stage ends at intervalSize^2 = StageScaleUpRate
+		stages.intervalSize = 2.5f;	// the next stage ends at intervalSize = StageScaleUpRate
 		stages.viewStageCount = 3;
 		stages.backGroundStopRate = 0.8f;
 		stages.startsSpeed = 30f;

@@ -260,8 +260,8 @@ public class RoundTests
 
 			b.GQueueCollider.Enqueue(ball);
 			Call(b, typeof(Nor_Block), "AttackedDamage");
-			Assert.Equal((450f, true, 2), (b.m_BlockInfo.m_fLife, b.m_BlockInfo.m_isLive, b.m_BlockInfo.m_iCurSprite));
-			Assert.Same(b.m_BlockInfo.m_DmgSprite[2], b.GetComponent<SpriteRenderer>().sprite);
+			Assert.Equal((450f, true, 1), (b.m_BlockInfo.m_fLife, b.m_BlockInfo.m_isLive, b.m_BlockInfo.m_iCurSprite));	// 550 of 1000 lost: one share of three
+			Assert.Same(b.m_BlockInfo.m_DmgSprite[1], b.GetComponent<SpriteRenderer>().sprite);
 
 			b.GQueueCollider.Enqueue(shot.GetComponent<Collider2D>());
 			b.GQueueCollider.Enqueue(ball);
@@ -422,14 +422,61 @@ public class RoundTests
 		});
 	}
 
-	// The finger's x (640 px) is the bar's x (100 px a unit, centred); a release with the bar (1.1 wide) past an edge
-	// slides it back inside. A fast swipe marks the bar accelerating.
+	// The checkpoint scroll at a round's start: each stage in view starts intervalSize larger than the one before and grows
+	// by one factor, intervalSize^(viewStageCount - 1): with 2 and 3, from 1/4, 1/2, 1 to 1, 2, 4.
+	[Fact]
+	public void Stage_CheckPointScrollGrowsEachStageByOneFactor()
+	{
+		StageManager sm0 = gameGlobal.stageManager;
+		GameObject go = new GameObject("StageManager");
+		StageManager sm = go.AddComponent<StageManager>();	// Awake: registers itself and goes inactive
+		try
+		{
+			WithUserData(() =>
+			{
+				for (int i = 1; i <= 3; i++) sm.PushStage(i, Part<Stage>("Stage_" + i));
+				sm.intervalSize = 2f;
+				sm.viewStageCount = 3;
+				sm.finishTime = 0.2f;
+				gameData.userData.curStage = 1;
+				go.SetActive(true);
+				sm.StartCoroutine((IEnumerator)Call(sm, typeof(StageManager), "ScrollingPlanetRealLast"));
+				Engine.Run(0.5f);
+				Assert.Equal(new[] { 1f, 2f, 4f }, new[] { 1, 2, 3 }.Select(i => sm.GDicStages[i].transform.localScale.x));
+			});
+		}
+		finally
+		{
+			gameGlobal.stageManager = sm0;
+			gameFlow.nextStage -= sm.NextStage;	// undo what its Awake registered
+			gameFlow.goToShop -= sm.CalulateCheckPoint;
+			UnityEngine.Object.Destroy(go);
+			Engine.Step();
+		}
+	}
+
+	// A touch inside the masking box (2 x 2 units, centred) is dropped; one 1.5 units off its centre is kept.
 	[Theory]
-	[InlineData(330f, 0.1f, 0.1f, false)]
-	[InlineData(480f, 1.6f, 1.6f, true)]
-	[InlineData(640f, 3.2f, 2.65f, true)]
-	[InlineData(0f, -3.2f, -2.65f, true)]
-	public void Bar_FollowsFingerX_ClampedAtEdgesOnRelease(float px, float x, float rest, bool accel)
+	[InlineData(370f, 568f, true)]
+	[InlineData(470f, 568f, false)]
+	[InlineData(320f, 418f, false)]
+	public void Keys_MaskDropsOnlyTouchesInsideIt(float px, float py, bool masked)
+	{
+		KeyManager keys = Part<KeyManager>("keys");
+		keys.maskingCollider = Part<BoxCollider2D>("mask");
+		keys.maskingCollider.size = new Vector2(2f, 2f);
+		Assert.Equal(masked, Call(keys, typeof(KeyManager), "MaskingAreaCheck", new Vector2(px, py)));
+	}
+
+	// The finger's x (640 px) is the bar's x (100 px a unit, centred); a release with the bar (1.1 wide) past an edge
+	// slides it back inside, also when released before the move reaches the edge. A fast swipe marks the bar accelerating.
+	[Theory]
+	[InlineData(330f, 0.1f, 0.1f, false, 0.1f)]
+	[InlineData(480f, 1.6f, 1.6f, true, 0.1f)]
+	[InlineData(640f, 3.2f, 2.65f, true, 0.1f)]
+	[InlineData(0f, -3.2f, -2.65f, true, 0.1f)]
+	[InlineData(640f, 0f, 2.65f, true, 0f)]
+	public void Bar_FollowsFingerX_ClampedAtEdgesOnRelease(float px, float x, float rest, bool accel, float held)
 	{
 		KeyManager keys = gameGlobal.keyManager;
 		try
@@ -444,7 +491,7 @@ public class RoundTests
 
 			Call(bar, typeof(Player_Bar), "Touch_Move");
 			Assert.Equal(accel, bar.m_isAcell);
-			Engine.Run(0.1f);
+			Engine.Run(held);
 			Assert.Equal(x, bar.transform.position.x, 3);
 			Call(bar, typeof(Player_Bar), "Touch_End");
 			Engine.Run(0.5f);
