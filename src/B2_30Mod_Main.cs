@@ -114,7 +114,7 @@ public class B2_30Mod_Main : GameModeBase
 				m_isPlaying = false;
 			};
 			SceneManager.sceneLoaded -= onSceneLoaded;
-			gameFlow.goToCredit += delegate {
+			gameFlow.goToCredit -= delegate {
 				ActiveManagers(true);
 			};
 		}

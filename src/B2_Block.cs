@@ -55,9 +55,8 @@ public class B2_Block : MonoBehaviour
     protected virtual void Start()
     {
         m_QueueCollider  = new Queue<Collider2D>();
-        // The x and y come from the local position but z comes from the world position; every
-        // shake and reset restores this point.
-        m_BlockInfo.m_vOriPos = new Vector3(transform.localPosition.x, transform.localPosition.y, transform.position.z);
+        // The local position; every shake and reset restores this point.
+        m_BlockInfo.m_vOriPos = new Vector3(transform.localPosition.x, transform.localPosition.y, transform.localPosition.z);
 
         registerGameFlowDelegator();
 

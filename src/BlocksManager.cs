@@ -203,13 +203,12 @@ public class BlocksManager : MonoBehaviour
         // Slope of the line from the boss centre to the projectile; a vertical approach (equal x)
         // divides by zero and gives an infinite slope.
         float _posx = (_targetPos.y - _max.y) / (_targetPos.x - _max.x);
-        // Slope of the chosen edge; a vertical edge likewise gives an infinite value and the
-        // intersection below becomes NaN.
+        // Slope of the chosen edge; a vertical edge gives an infinite value.
         float _linex = (_vStart.y - _vEnd.y) / (_vStart.x - _vEnd.x);
-        // Intersection of the centre-to-projectile line with the edge line. Example: centre (0,0),
-        // projectile (2,2) gives slope 1; edge from (1,-1) to (1,3) is vertical, so this case has
-        // no finite answer.
-        float _x = (_posx * _max.x - _linex * _vEnd.x + _vEnd.y - _max.y) / (_posx - _linex);
+        // Intersection of the centre-to-projectile line with the edge line; a vertical edge gives
+        // its own x. Example: centre (0,0), projectile (2,2) gives slope 1; edge from (1,-1) to
+        // (1,3) is vertical, so the point is (1,1).
+        float _x = float.IsInfinity(_linex) ? _vEnd.x : (_posx * _max.x - _linex * _vEnd.x + _vEnd.y - _max.y) / (_posx - _linex);
         float _y = _posx * (_x - _max.x) + _max.y;
 
         return new Vector2(_x,_y);

@@ -43,7 +43,7 @@ public class EffectControll : MonoBehaviour
 		// The wait lasts until the timer reaches a whole second; at 4.3 s it waits 0.3 s, then
 		// counts 4, 3, 2, 1.
 		int _startNum = (int)Mathf.Ceil((gameGlobal.gameUI as AppMainUI_Breaker2_NGUI).timer.m_fTime);
-		float _restTime = _startNum - (gameGlobal.gameUI as AppMainUI_Breaker2_NGUI).timer.m_fTime;
+		float _restTime = (gameGlobal.gameUI as AppMainUI_Breaker2_NGUI).timer.m_fTime - (_startNum - 1);
 		yield return new WaitForSeconds(_restTime);
 		_startNum--;
 

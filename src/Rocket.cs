@@ -199,7 +199,7 @@ public class Rocket : Weapon
                 {
                     // Grows by Roc_degreePower per second, so full alignment takes 1 /
                     // Roc_degreePower seconds after the wait.
-                    _deltaDegree += Time.deltaTime * gameGlobal.weaponManager.Roc_degreePower;
+                    _deltaDegree = Mathf.Min(_deltaDegree + Time.deltaTime * gameGlobal.weaponManager.Roc_degreePower, 1f);
 
                     Vector2 _vTargetDir = new Vector2(m_GoTarget.transform.position.x, m_GoTarget.transform.position.y) - new Vector2(transform.position.x, transform.position.y);
                     _vTargetDir = _vTargetDir.normalized;

@@ -157,11 +157,12 @@ public class StageManager : MonoBehaviour
     }
     /// <summary>
     /// Saves the current star speed before overriding it, so StopCreditDirect can restore it. The
-    /// null check keeps a second call from starting a second scroll coroutine.
+    /// null checks keep a second call from saving the credit speed or starting a second scroll coroutine.
     /// </summary>
     public StageManager StartCreditDirect()
     {
-        starsSpeedOri = gameGlobal.backGround.maxSpeedOfStars;
+        if (m_CRTcreditScrolling == null)
+            starsSpeedOri = gameGlobal.backGround.maxSpeedOfStars;
         gameGlobal.backGround.maxSpeedOfStars = startsSpeed;
         gameGlobal.backGround.doInfinityScrollDown();
         if (m_CRTcreditScrolling == null)
