@@ -166,7 +166,8 @@ public class Mibenia2DSpriteAnimation : MonoBehaviour
 				if (!loop)
 				{
 					// A non-looping run stops when the next index would leave the array. mIndex
-					// stays on the last frame shown, the callback fires, and the sprite is hidden.
+					// stays on the last frame shown, the callback fires, and the sprite is hidden
+					// unless the callback played again.
 					if (tempIdx < 0 || tempIdx >= frames.Length)
 					{
 						enabled = false;
@@ -227,12 +228,16 @@ public class Mibenia2DSpriteAnimation : MonoBehaviour
 		// callback 전달
 		if (null != callWhenFinish)
 		{
-			// The callback is cleared after it fires, so it runs once per Play that set it.
-			callWhenFinish();
+			// The callback is cleared before it fires, so it runs once per Play that set it, and one
+			// that a Play inside it sets is kept.
+			Action call = callWhenFinish;
 			callWhenFinish = null;
+			call();
 		}
 		
-		// sprite를 감춘다.
+		// sprite를 감춘다. A callback that played the animation again keeps it shown.
+		if (enabled)
+			return;
 		if (null != mUnitySprite)
 			mUnitySprite.enabled = false;
 		else if (null != mNguiSprite)

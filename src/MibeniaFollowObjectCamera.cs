@@ -21,10 +21,9 @@ public class MibeniaFollowObjectCamera : MonoBehaviour {
 	protected Vector3 myPosition;
 	protected Vector3 cachedPosition = Vector3.one;
 	/// <summary>
-	/// SmoothDamp carries this velocity between frames. Starting it at one gives an initial push of
-	/// one unit per second on each axis.
+	/// SmoothDamp carries this velocity between frames. It starts at rest.
 	/// </summary>
-	protected Vector3 dampVelocity = Vector3.one;
+	protected Vector3 dampVelocity = Vector3.zero;
 
 	void Start()
 	{

@@ -83,7 +83,7 @@ public class MibeniaObjectSubPool2  {
 		for(int i = 0; i < maxNumber; i ++)
 		{
 
-			newObj = (GameObject)UnityEngine.Object.Instantiate(targetObjPrefab_, targetObjPrefab_.transform.localScale, targetObjPrefab_.transform.localRotation);
+			newObj = (GameObject)UnityEngine.Object.Instantiate(targetObjPrefab_, targetObjPrefab_.transform.localPosition, targetObjPrefab_.transform.localRotation);
 
 			newObj.name = targetObjPrefab_.name;
 
@@ -149,7 +149,7 @@ public class MibeniaObjectSubPool2  {
 				
 				
 				
-				var newObj = (GameObject)UnityEngine.Object.Instantiate (mTargetPrefab, mTargetPrefab.transform.localScale, mTargetPrefab.transform.localRotation);
+				var newObj = (GameObject)UnityEngine.Object.Instantiate (mTargetPrefab, mTargetPrefab.transform.localPosition, mTargetPrefab.transform.localRotation);
 				
 				newObj.name = mTargetPrefab.name;
 				
@@ -197,6 +197,9 @@ public class MibeniaObjectSubPool2  {
 
 		mSecondList.Add (result);
 
+		// Handed out under the current parent, which changeParent may have changed.
+		result.transform.SetParent(mParentObj);
+
 		result.transform.position = initPos_;
 		
 		result.transform.localRotation = quat_;
@@ -223,6 +226,9 @@ public class MibeniaObjectSubPool2  {
 		result = mFirstQueue.Dequeue();
 
 		mSecondList.Add (result);
+
+		// Handed out under the current parent, which changeParent may have changed.
+		result.transform.SetParent(mParentObj);
 
 		result.transform.position = initPos_;
 

@@ -54,6 +54,10 @@ public class RandomSpriteSelector : MonoBehaviour
             // A null callback keeps the one stored earlier instead of clearing it.
             if(callMeWhenFinish_!=null)
                 callWhenFinish = callMeWhenFinish_;
+
+            // The sprite is shown at once, so the change has finished here.
+            if(callWhenFinish!=null)
+                callWhenFinish();
 		}
 	}
 

@@ -30,7 +30,7 @@ public class SimpleFollowObject : MonoBehaviour {
 
 	protected Vector3 cachedPosition = Vector3.one;
 
-	protected Vector3 dampVelocity = Vector3.one;
+	protected Vector3 dampVelocity = Vector3.zero;
 
 
 	void Start () {

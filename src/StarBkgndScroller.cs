@@ -158,15 +158,15 @@ public class StarBkgndScroller : MonoBehaviour
 
 
     /// <summary>
-    /// With no curve or force_ set, builds an ease-in-out from minScaleOfObject at 0 to
-    /// maxScaleOfObject at 1 and skips the cache; otherwise a saved cache replaces the current
-    /// curve.
+    /// With no curve or force_ set, builds an ease-in-out from 0 to 1 (getScaleFactor maps it
+    /// into minScaleOfObject..maxScaleOfObject) and skips the cache; otherwise a saved cache
+    /// replaces the current curve.
     /// </summary>
     public void updateScaleCurve(bool force_ = false)
     {
         if (scaleCurve == null || force_)
         {
-            scaleCurve = AnimationCurve.EaseInOut(0f, minScaleOfObject, 1f, maxScaleOfObject);
+            scaleCurve = AnimationCurve.EaseInOut(0f, 0f, 1f, 1f);
             return;
         }
 
@@ -462,7 +462,8 @@ public class StarBkgndScroller : MonoBehaviour
         if (opacityCurve != null)
         {
             curntAlpha = opacityCurve.Evaluate(ratio_v);
-            curntAlpha = Mathf.Lerp(0f, 1f, ratio_v);
+            // The curve's value, held within 0..1.
+            curntAlpha = Mathf.Lerp(0f, 1f, curntAlpha);
         }
 
         return curntAlpha;

@@ -4,15 +4,26 @@ public class test_renderTarget : MonoBehaviour {
 
     public RenderTexture renTarget;
 
+    private Texture2D lastTex2D;
+    private Sprite lastSpr;
+
     private void Update()
     {
-        // A new texture and sprite are made every frame and never destroyed.
+        // A new texture and sprite are made every frame; the previous frame's are destroyed.
+        if (lastSpr != null)
+        {
+            Destroy(lastSpr);
+            Destroy(lastTex2D);
+        }
+
         Texture2D tmpTex2D = GetRTPixels(renTarget);
         Sprite tmpSpr = Sprite.Create(tmpTex2D,
             new Rect(Vector2.zero, new Vector2(tmpTex2D.width, tmpTex2D.height)), 
             Vector2.zero, 100f);
 
         GetComponent<SpriteRenderer>().sprite = tmpSpr;
+        lastTex2D = tmpTex2D;
+        lastSpr = tmpSpr;
     }
 
     /// <summary>

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Text.Json;
 using System.Text.RegularExpressions;
 using UnityEngine;
@@ -162,5 +163,33 @@ public class ItemWeaponTests
 		Assert.Equal(Item.ItemType.RAZER, inv.PopSpecialInven());
 		Assert.True(inv.GSpecialSlot1.m_isEmpty);
 		Assert.Equal(Item.ItemType.END, inv.PopSpecialInven());
+	}
+
+	// A weapon's sprite animation (laser beam, canon) whose finish callback plays it again: shown, and the new callback fires.
+	[Fact]
+	public void SpriteAnimation_FinishCallbackPlaysAgain_ShownAndItsCallbackFires()
+	{
+		SpriteRenderer sr = Engine.Prefab("beam").AddComponent<SpriteRenderer>();
+		Mibenia2DSpriteAnimation anim = sr.gameObject.AddComponent<Mibenia2DSpriteAnimation>();
+		anim.frames = new[] { SceneKit.Spr("beam_0", 8, 8), SceneKit.Spr("beam_1", 8, 8) };
+		int first = 0, second = 0;
+		Action frames = () => { for (int i = 0; i < 2 && anim.isPlaying; i++) { Time.realtimeSinceStartup += 0.05f;
+			typeof(Mibenia2DSpriteAnimation).GetMethod("Update", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(anim, null); } };
+		anim.Play(() => { first++; anim.Play(() => second++); });
+		frames();
+		Assert.Equal((1, 0, true), (first, second, sr.enabled));
+		frames();
+		Assert.Equal((1, 1, false), (first, second, sr.enabled));
+	}
+
+	// Pooled weapons and items: after changeParent, what the pool hands out sits under the new parent.
+	[Fact]
+	public void Pool_HandsOutUnderTheChangedParent()
+	{
+		Transform first = Engine.Prefab("first").transform, second = Engine.Prefab("second").transform;
+		MibeniaObjectSubPool2 pool = new MibeniaObjectSubPool2(first, Engine.Prefab("shot"), 6);
+		pool.changeParent(second);
+		Assert.Same(second, pool.getObject(Vector3.zero).transform.parent);
+		Assert.Same(second, pool.getObject(Vector3.zero, Quaternion.identity).transform.parent);
 	}
 }

@@ -452,4 +452,28 @@ public class RoundTests
 		}
 		finally { gameGlobal.keyManager = keys; }
 	}
+
+	// The star field behind the stages (J2, J11), toward the centre: scales within min..max, each star's alpha the opacity curve's.
+	[Fact]
+	public void Background_StarScalesWithinMinMax_AlphaFromOpacityCurve()
+	{
+		StarBkgndScroller bg = Part<StarBkgndScroller>("BkgndScroller");
+		bg.targetMainCam = Part<Camera>("cam");
+		bg.bgScrollSpr = Part<SpriteRenderer>("bgSprite");
+		bg.bgScrollSpr.sprite = SceneKit.Spr("bkgnd", 64, 64);
+		bg.zoomingParent = Engine.Prefab("Stars").transform;
+		bg.zoomingStars = new[] { Part<SpriteRenderer>("star").gameObject };
+		bg.zoomingPlanets = Part<SpriteRenderer>("planet").gameObject;
+		bg.zoomingPlanetSprite = new[] { SceneKit.Spr("planet_1", 8, 8) };
+		bg.scrollTarget = StarBkgndScroller.BgScrollTarget.Sprite_Moving;
+		bg.scrollDir = StarBkgndScroller.BgScrollDir.ToCenter;
+		bg.opacityCurve = new AnimationCurve(new Keyframe(0f, 0.25f));
+		Call(bg, typeof(StarBkgndScroller), "Start");
+		Assert.Equal(50, bg.zoomingParent.childCount);
+		foreach (Transform star in bg.zoomingParent)
+		{
+			Assert.InRange(star.localScale.x, bg.minScaleOfObject, bg.maxScaleOfObject + 0.05f);
+			Assert.Equal(0.25f, star.GetComponent<SpriteRenderer>().color.a);
+		}
+	}
 }
