@@ -10,6 +10,7 @@ public class SecMinus : MonoBehaviour
 	UIAlphaAni m_LabelAlpha;
 	EventDelegate End_tweening;
 	TweenPosition LabelTween;
+	System.Action hideOnShop;
 	// Use this for initialization
 	void Awake () {
 
@@ -23,7 +24,12 @@ public class SecMinus : MonoBehaviour
 
 	void Start () {
 		OrderlyDelegate.AddOrderDelegate( ref gameFlow.deadAndMainballShoot, notifyMinusSec, 5 );
-		uiReact.goToShop += ()=>{ End_tweening.Execute(); };
+		uiReact.goToShop += hideOnShop = ()=>{ End_tweening.Execute(); };
+	}
+
+	void OnDestroy () {
+		OrderlyDelegate.RemoveOrderDelegate( ref gameFlow.deadAndMainballShoot, notifyMinusSec, 5 );
+		uiReact.goToShop -= hideOnShop;
 	}
 	
 	/// <summary>

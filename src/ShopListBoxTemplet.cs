@@ -81,7 +81,7 @@ public class ShopListBoxTemplet : MonoBehaviour {
         /// </summary>
         public NormalInfo(NormalInfo _ori)
         {
-            this.frame1IconImg = _ori.frame1IconImg.ToString();
+            this.frame1IconImg = _ori.frame1IconImg;
             this.frame1Title = _ori.frame1Title;
             this.frame2IconImg = _ori.frame2IconImg;
             this.frame2Title = _ori.frame2Title;
@@ -328,6 +328,12 @@ public class ShopListBoxTemplet : MonoBehaviour {
     /// </summary>
     public ShopListBoxTemplet SetInfo(TempletType _type, baseShopTempletInfo _listBoxInfo, EventDelegate[] _callFuncs1, EventDelegate[] _callFuncs2 = null)
     {
+        // A reused box first drops the actions its last SetInfo attached, so a click runs each once.
+        if (btnFuncs1 != null && this.transform.Find("frame2") && this.transform.Find("frame2").GetComponent<UIButton>())
+            for (int i = 0; i < btnFuncs1.Length; i++) this.transform.Find("frame2").GetComponent<UIButton>().onClick.Remove(btnFuncs1[i]);
+        if (btnFuncs2 != null && this.transform.Find("frame3") && this.transform.Find("frame3").GetComponent<UIButton>())
+            for (int i = 0; i < btnFuncs2.Length; i++) this.transform.Find("frame3").GetComponent<UIButton>().onClick.Remove(btnFuncs2[i]);
+
         // Stored before the switch so the Awake refresh handler sees them even for kinds that
         // attach no buttons.
         this.btnFuncs1 = _callFuncs1;
@@ -345,8 +351,8 @@ public class ShopListBoxTemplet : MonoBehaviour {
                 {
                     for (int i = 0; i < btnFuncs1.Length; i++)
                     {
-                        // onClick.Add appends, so each SetInfo call adds the actions again on top
-                        // of any already attached.
+                        // onClick.Add appends; the actions of an earlier SetInfo were removed
+                        // above.
                         this.transform.Find("frame2").GetComponent<UIButton>().onClick.Add(btnFuncs1[i]);
                     }
                 }
@@ -582,10 +588,10 @@ public class ShopListBoxTemplet : MonoBehaviour {
                                 unLock.transform.Find("explain1").GetComponent<UILocalize>().enabled = false;
                             }
                         }
-                    }
-                    else
-                    {
-                        unLock.transform.Find("explain1").GetComponent<UILabel>().enabled = false;
+                        else
+                        {
+                            unLock.transform.Find("explain1").GetComponent<UILabel>().enabled = false;
+                        }
                     }
 
                     if (unLock.transform.Find("explain2"))
@@ -602,10 +608,10 @@ public class ShopListBoxTemplet : MonoBehaviour {
                                 unLock.transform.Find("explain2").GetComponent<UILocalize>().enabled = false;
                             }
                         }
-                    }
-                    else
-                    {
-                        unLock.transform.Find("explain2").GetComponent<UILabel>().enabled = false;
+                        else
+                        {
+                            unLock.transform.Find("explain2").GetComponent<UILabel>().enabled = false;
+                        }
                     }
                 }
 

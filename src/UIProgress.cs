@@ -89,9 +89,8 @@ public class UIProgress : MonoBehaviour
 				tweenWidth.enabled = false;
 			}
 			if(tweenPos != null && tweenPos.enabled == true){
-				// Sets world position from the target, while the tween itself moves local
-				// position.
-				m_reachEffect.transform.position = tweenPos.to;
+				// The target is a local position, as the tween moves it.
+				m_reachEffect.transform.localPosition = tweenPos.to;
 				tweenPos.enabled = false;
 			}
 			tweenWidth = TweenWidth.Begin (m_reachBarWidget, gameConfig.stage.StageSwitchTime, m_reachBarWidget.width + (int)m_fTotalWidth/_iRatio);

@@ -1328,9 +1328,9 @@ public class UI_Shop : MonoBehaviour
                 break;
             }
         }
-        // The cast drops any fraction. Callers store the result as a string through ToString,
-        // because holdingCoin is held as a numeric string.
-        return (ulong)_inOut;
+        // The cast drops any fraction; a cost past ulong's range is capped at ulong.MaxValue. Callers
+        // store the result as a string through ToString, because holdingCoin is held as a numeric string.
+        return _inOut >= ulong.MaxValue ? ulong.MaxValue : (ulong)_inOut;
     }
 
 
@@ -1370,7 +1370,7 @@ public class UI_Shop : MonoBehaviour
                 break;
             }
         }
-        return (ulong)_inOut;
+        return _inOut >= ulong.MaxValue ? ulong.MaxValue : (ulong)_inOut;
     }
 
     //new alpha
@@ -1390,7 +1390,7 @@ public class UI_Shop : MonoBehaviour
                 break;
             }
         }
-        return (ulong)_inOut;
+        return _inOut >= ulong.MaxValue ? ulong.MaxValue : (ulong)_inOut;
     }
 
 
@@ -1416,7 +1416,7 @@ public class UI_Shop : MonoBehaviour
                 break;
             }
         }
-        return (ulong)_inOut;
+        return _inOut >= ulong.MaxValue ? ulong.MaxValue : (ulong)_inOut;
     }
 
 
@@ -1440,7 +1440,7 @@ public class UI_Shop : MonoBehaviour
                 break;
             }
         }
-        return (ulong)_inOut;
+        return _inOut >= ulong.MaxValue ? ulong.MaxValue : (ulong)_inOut;
     }
 
 
@@ -1464,7 +1464,7 @@ public class UI_Shop : MonoBehaviour
                 break;
             }
         }
-        return (ulong)_inOut;
+        return _inOut >= ulong.MaxValue ? ulong.MaxValue : (ulong)_inOut;
     }
 
 

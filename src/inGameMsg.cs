@@ -68,23 +68,23 @@ public static class InGameMsg
 
 		"アルバイトで生き残って\n\n[トンジョン探検家]ができるだろうか?"};
 	static string[] mMsgEn = new string[]{
-		"던젼 순찰",
-		"던젼 청소",
-		"던젼 타임어택 레이스",
-		"살아남기",
+		"Dungeon Patrol",
+		"Dungeon Cleanup",
+		"Dungeon Time Attack Race",
+		"Survival",
 		
-		"관광용 던젼을 점검한다.\n\n출구까지 이동하면서 던젼 상태를 확인하자.",
-		"던젼의 적을 모두 제거\n\n던젼에 서식하는 몬스터를 청소한다.",
-		"레이스용 던젼 검사\n\n레이스용 던젼을 가장 빠르게 통과한다.",
-		"던젼에서 살아남기\n새로운 관광 던젼의 기능을 베타 테스트한다.",
+		"Inspect the tourist dungeon.\n\nCheck the dungeon's condition on your way to the exit.",
+		"Remove every enemy in the dungeon\n\nClean out the monsters living in the dungeon.",
+		"Racing dungeon check\n\nGet through the racing dungeon as fast as you can.",
+		"Survive the dungeon\nBeta-test the features of the new tourist dungeon.",
 		
-		"[던젼 탐험가]가 되고 싶은 [폴보이(가명)].\n\n\n[던젼 탐험가]가 되기 위해서는\n\n끝없는 훈련과 동료가 되기 위한 자질 증명\n\n그리고\n\n모험을 위한 돈이(!) 필요하다.",
+		"[Polboy (alias)] wants to become a [Dungeon Explorer].\n\n\nTo become a [Dungeon Explorer]\n\nhe needs endless training, proof that he is fit to be a companion\n\nand\n\nmoney (!) for adventures.",
 		
-		"생계를 위해서\n\n[던젼 탐험가]가 되기 위해서\n\n우선은 일를 해서 돈을 모아야 한다.",
+		"To make a living,\n\nto become a [Dungeon Explorer],\n\nhe first has to work and save money.",
 		
-		"[탐험가]의 경력의 시작점인\n\n[놀이용 던젼]을 점검하는\n\n위험한(?) 아르바이트를 시작하는데...",
+		"As the first step of an [Explorer]'s career\n\nhe starts a dangerous (?) part-time job\n\ninspecting an [amusement dungeon]...",
 		
-		"아르바이트에서 살아 남아\n\n[던젼 탐험가]가 될 수 있을 것인가?"};
+		"Will he survive the part-time job\n\nand become a [Dungeon Explorer]?"};
 	// End of ungly code
 
 	public static string[] Msg

@@ -232,6 +232,50 @@ public class RoundTests
 		}
 	}
 
+	// The -5 s label (J8): its handlers go when it is destroyed.
+	[Fact]
+	public void SecMinus_HandlersLeaveWithTheLabel()
+	{
+		Func<Delegate, int> count = d => d == null ? 0 : d.GetInvocationList().Length;
+		(int, int) before = (count(gameFlow.deadAndMainballShoot), count(uiReact.goToShop));
+		GameObject go = SceneKit.Go("SecMinus", null, false);
+		SecMinus minus = go.AddComponent<SecMinus>();
+		minus.m_Label = SceneKit.Add<UILabel>("Label", go.transform);
+		minus.m_Label.gameObject.AddComponent<UIAlphaAni>();
+		minus.m_Label.gameObject.AddComponent<TweenPosition>();
+		go.SetActive(true);
+		Call(minus, typeof(SecMinus), "Start");
+		Assert.Equal((before.Item1 + 1, before.Item2 + 1), (count(gameFlow.deadAndMainballShoot), count(uiReact.goToShop)));
+		UnityEngine.Object.DestroyImmediate(go);
+		Assert.Equal(before, (count(gameFlow.deadAndMainballShoot), count(uiReact.goToShop)));
+	}
+
+	// The stage progress bar (J11), set off from its parent: a stage that comes while the effect still moves puts it at
+	// that move's end (a local position) before the next move starts.
+	[Fact]
+	public void Progress_NextStageMidMoveStartsFromTheLastEnd()
+	{
+		WithUserData(() =>
+		{
+			UIProgress progress = Part<UIProgress>("Progress");
+			progress.transform.localPosition = new Vector3(50f, 0f, 0f);
+			UISprite reach = Part<UISprite>("ReachBar", progress.transform);
+			reach.width = 400;
+			reach.transform.localPosition = new Vector3(-200f, 0f, 0f);
+			progress.m_reachBar = reach.gameObject;
+			progress.m_reachEffect = Part<UIWidget>("ReachEffect", progress.transform).gameObject;
+			progress.m_section = Enumerable.Range(0, 6).Select(i => Part<UIWidget>("Section_" + i, progress.transform).gameObject).ToArray();
+			Call(progress, typeof(UIProgress), "Start");
+			Action step = (Action)gameFlow.nextStage.GetInvocationList().Last();
+			gameData.userData.curStage = 2;
+			step();
+			Vector3 end = progress.m_reachEffect.GetComponent<TweenPosition>().to;
+			gameData.userData.curStage = 3;
+			step();
+			Assert.Equal(end, progress.m_reachEffect.GetComponent<TweenPosition>().from);
+		});
+	}
+
 	// HP from the stage (x10 on every 5th), coins from the stage (x20 for the boss).
 	[Theory]
 	[InlineData(1, B2_Block.BlockType.Normal, 1000f, 3UL)]

@@ -178,6 +178,8 @@ public class SettingsSaveRuleTests
 			app.finishedFirstRunOfApplication();
 			Assert.Equal(language, Localization.language);
 			Assert.Equal(font, ui.defaultFont.replacement.name);
+			InGameMsg.setLang(language);	// the in-game texts: Korean only in Korean
+			Assert.Equal(language == "Korean", Regex.IsMatch(string.Concat(InGameMsg.Msg), "[\uAC00-\uD7A3]"));
 		}
 		finally
 		{

@@ -350,6 +350,29 @@ public class ShopRuleTests : IDisposable
 		finally { gameFlow.inAppPurchasedComplete -= done; }
 	}
 
+	// A weapon row whose lock overlay lacks one or both texts still fills in; a row set again runs each action once a click.
+	[Theory]
+	[InlineData(false)]
+	[InlineData(true)]
+	public void NormalRowWithBareLockOverlay_SetAgain(bool explain1)
+	{
+		ShopListBoxTemplet box = Make<ShopListBoxTemplet>("row");
+		Transform f1 = SceneKit.Go("frame1", box.transform).transform, f2 = SceneKit.Go("frame2", box.transform).transform;
+		foreach (Transform f in new[] { SceneKit.Go("explain1", f1).transform, SceneKit.Go("explain2", f1).transform, SceneKit.Go("explain3", f1).transform, f1, f2 })
+		{ SceneKit.Add<UISprite>("img", f); SceneKit.Add<UILabel>(f == f1 ? "title" : "text", f); }
+		UIButton button = f2.gameObject.AddComponent<UIButton>();
+		box.unLock = SceneKit.Go("unLock", box.transform, false);
+		if (explain1) SceneKit.Add<UILabel>("explain1", box.unLock.transform).gameObject.AddComponent<UILocalize>();
+		int clicks = 0;
+		EventDelegate[] act = { new EventDelegate(() => clicks++) };
+		ShopListBoxTemplet.NormalInfo info = new ShopListBoxTemplet.NormalInfo("icon", null, "coin", "83", null, null, null, null, null, null, null, null, "lock");
+		box.SetInfo(ShopListBoxTemplet.TempletType.NORMAL, info, act);
+		box.SetInfo(ShopListBoxTemplet.TempletType.NORMAL, info, act);
+		Assert.Equal("83", f2.Find("text").GetComponent<UILabel>().text);
+		EventDelegate.Execute(button.onClick);
+		Assert.Equal(1, clicks);
+	}
+
 	[Theory]
 	[InlineData("1006", "1006")]
 	[InlineData("12345", "12.34a")]
