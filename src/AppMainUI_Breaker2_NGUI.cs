@@ -52,6 +52,8 @@ public class AppMainUI_Breaker2_NGUI : GameUIBase
     public UIFont font_other;
     #endregion
 
+    System.Action fwdStagePlay, fwdEatItem, fwdGoToShop, showTutorial, hideTutorial;
+
     void OnEnable()
     {
         gameGlobal.gameUI = this;
@@ -77,15 +79,15 @@ public class AppMainUI_Breaker2_NGUI : GameUIBase
         // EffectControll uses slot 5 for the same delegate.
         OrderlyDelegate.AddOrderDelegate(ref gameFlow.deadAndMainballShoot, stageUi.GetComponentInChildren<UITimer>().PenaltyTime, 3);
 
-        // Lambdas cannot be removed later with -=, so these subscriptions survive OnDisable.
-        gameFlow.stagePlay += (() => { uiReact.stagePlay(); });
-        gameFlow.eatItem += (() => { uiReact.eatItem(); });
+        // The lambdas are kept, so OnDisable can remove them with -=.
+        gameFlow.stagePlay += fwdStagePlay = (() => { uiReact.stagePlay(); });
+        gameFlow.eatItem += fwdEatItem = (() => { uiReact.eatItem(); });
         
         // The tutorial is shown only when PlayingCount equals 1, which is the first play.
-        gameFlow.preStagePlay += (() => {  if (gameData.userData.PlayingCount == 1) go_Tutorial.SetActive(true);});
-        gameFlow.stagePlay += (() => {if(go_Tutorial.activeSelf == true) go_Tutorial.GetComponent<UI_Tutorial>().alphaAni.InversTweening(gameConfig.timeDur.basic, new EventDelegate(()=>{go_Tutorial.SetActive(false);}));});
+        gameFlow.preStagePlay += showTutorial = (() => {  if (gameData.userData.PlayingCount == 1) go_Tutorial.SetActive(true);});
+        gameFlow.stagePlay += hideTutorial = (() => {if(go_Tutorial.activeSelf == true) go_Tutorial.GetComponent<UI_Tutorial>().alphaAni.InversTweening(gameConfig.timeDur.basic, new EventDelegate(()=>{go_Tutorial.SetActive(false);}));});
         gameFlow.goToShop += onShop;
-        gameFlow.goToShop += (() => { uiReact.goToShop(); });
+        gameFlow.goToShop += fwdGoToShop = (() => { uiReact.goToShop(); });
 
         gameFlow.goToCredit += onClick_Credit;
     }
@@ -108,10 +110,12 @@ public class AppMainUI_Breaker2_NGUI : GameUIBase
         gameFlow.restartGame -= score.renewalScore;
         OrderlyDelegate.RemoveOrderDelegate(ref gameFlow.deadAndMainballShoot, stageUi.GetComponentInChildren<UITimer>().PenaltyTime, 3);
 
-        gameFlow.stagePlay -= (() => { uiReact.stagePlay(); });
-        gameFlow.eatItem -= (() => { uiReact.eatItem(); });
+        gameFlow.stagePlay -= fwdStagePlay;
+        gameFlow.eatItem -= fwdEatItem;
+        gameFlow.preStagePlay -= showTutorial;
+        gameFlow.stagePlay -= hideTutorial;
         gameFlow.goToShop -= onShop;
-        gameFlow.goToShop -= (() => { uiReact.goToShop(); });
+        gameFlow.goToShop -= fwdGoToShop;
 
         gameFlow.goToCredit -= onClick_Credit;
     }

@@ -35,7 +35,7 @@ public class dev_title : MonoBehaviour {
     // Use this for initialization
     void Start()
     {
-        
+        reset();
         gameData.instPlayData.loading_StartedTime = System.DateTime.Now.Ticks;
         StartCoroutine(CRT_ShowLogo());
     }
