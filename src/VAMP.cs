@@ -399,11 +399,14 @@ public class AD_Player_1 : MonoBehaviour {
         }
     }
     /// <summary>
-    /// The old interstitial is dropped and a new one with fresh handlers is made before every load,
+    /// The old interstitial is destroyed and a new one with fresh handlers is made before every load,
     /// so each request starts from a clean object.
     /// </summary>
     void RequestInterstitial() {
         // NOTICE : reset value if it destroied.
+        if (mInterstitial != null) {
+            mInterstitial.Destroy();
+        }
         mInterstitial = null;
         makeInterstitial();
 
@@ -415,11 +418,14 @@ public class AD_Player_1 : MonoBehaviour {
     }
 
     /// <summary>
-    /// Passed by ref so the new view is stored in the caller's field. Recreating leaves the old
-    /// view undestroyed and its handlers attached.
+    /// Passed by ref so the new view is stored in the caller's field. Recreating destroys the old
+    /// view first.
     /// </summary>
     void makeView_withOption(ref BannerView targetBan_, bool makeItAgain_, string adid_, AdSize adsize_, AdPosition adpos_) {
         if (targetBan_ == null || makeItAgain_) {
+            if (targetBan_ != null) {
+                targetBan_.Destroy();
+            }
             targetBan_ = new BannerView(adid_, adsize_, adpos_);
 
             // Called when an ad request has successfully loaded.

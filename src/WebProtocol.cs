@@ -10,11 +10,11 @@ using System.Collections.Generic;
 /// </summary>
 public class WebProtocol : MonoBehaviour
 {
-    private void Start()
+    private IEnumerator Start()
     {
-	    // Post returns before the request finishes, so the text read here may not be available
-	    // yet.
+	    // Post returns before the request finishes, so the text is read once it is done.
 	    WWW www = Post();
+	    while (!www.isDone) yield return null;
 	    JSONObject j = new JSONObject(www.text);
         Debug.Log(j);
 	}
@@ -52,7 +52,7 @@ public class WebProtocol : MonoBehaviour
 
     private IEnumerator WaitForRequest(WWW data)
     {
-        while (!data.isDone);
+        while (!data.isDone) yield return null;
         if (data.error != null)
         {
             Debug.Log("There was an error sending request: " + data.error);

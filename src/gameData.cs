@@ -258,7 +258,7 @@ public class gameData
 
         public void diaReset()
         {
-            holdingDia = 99999999;
+            holdingDia = 0;
         }
 
         public void AddDia(ulong _getDia, double _AdditionalPersent = 0)
@@ -314,9 +314,9 @@ public class gameData
         public int lazerLevel = 1;
 
         // 아이템 강화 레벨
-        int rocketReinLevel = 1;
-        int machineGunReinLevel = 1;
-        int lazerReinLevel = 1;
+        [SerializeField] int rocketReinLevel = 1;
+        [SerializeField] int machineGunReinLevel = 1;
+        [SerializeField] int lazerReinLevel = 1;
 
         public int GSRocketReinLevel
         {

@@ -78,7 +78,7 @@ namespace GoogleMobileAds.Api
         public event EventHandler<EventArgs> OnAdLoaded, OnAdOpening, OnAdClosed, OnAdLeavingApplication;
         public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
 
-        bool loaded;
+        bool loaded, destroyed;
         readonly string id;
 
         public InterstitialAd(string adUnitId) { id = adUnitId; }
@@ -86,6 +86,7 @@ namespace GoogleMobileAds.Api
         public void LoadAd(AdRequest request)
         {
             AdFrames.Later(1, () => {
+                if (destroyed) return;
                 loaded = true;
                 AdFrames.Raise(OnAdLoaded, this);
             });
@@ -99,6 +100,12 @@ namespace GoogleMobileAds.Api
             loaded = false;
             AdFrames.Later(1, () => { Debug.Log("GoogleMobileAds: " + id + " shown"); AdFrames.Raise(OnAdOpening, this); });
             AdFrames.Later(60, () => { Debug.Log("GoogleMobileAds: " + id + " closed"); AdFrames.Raise(OnAdClosed, this); });
+        }
+
+        public void Destroy()
+        {
+            destroyed = true;
+            loaded = false;
         }
     }
 

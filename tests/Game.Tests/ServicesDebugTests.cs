@@ -105,8 +105,10 @@ public class ServicesDebugTests
 		Assert.True(web > 0);
 		Assert.Contains("WebViewObject: visible\nWebViewObject: margins 0,90,0,0", o);
 		Assert.True(o.IndexOf("WebViewObject: closed") > o.LastIndexOf("--- end ---"));
-		// J36
+		// J36: the request holds no frame (the next object's Start runs before the reply is logged); Start parses the reply
 		Assert.Contains("WWW Request: {\"result\":\"ok\",\"gameId\":1}", o);
+		Assert.True(o.IndexOf("OnInitialized : PASS") < o.IndexOf("WWW Request: "));
+		Assert.Contains("\n{\"result\":\"ok\",\"gameId\":1}\n", o);
 		// J38
 		Assert.Contains("--- SystemInfo - Device ---", o);
 		Assert.Contains("DebugCanvas/AppLog: showLeaderboard() enter", Screens(run)[0]);

@@ -198,12 +198,16 @@ public class SettingsSaveRuleTests
 	[InlineData("invenDt")]
 	[InlineData("shopDt")]
 	[InlineData("userData")]
+	[InlineData("reinLevels")]
 	public void GameData_SaveThenLoad_RestoresEachSection(string section)
 	{
 		Action<long> set; Func<long> get;
+		gameData.PlayerLevelData l = gameData.playerLeveldt;
 		switch (section)
 		{
 			case "playerLeveldt": set = v => gameData.playerLeveldt.ballDmgLevel = (int)v; get = () => gameData.playerLeveldt.ballDmgLevel; break;
+			case "reinLevels": set = v => l.GSRocketReinLevel = l.GSMachineGunReinLevel = l.GSLazerReinLevel = (int)v;	// rocket, machine gun, laser
+				get = () => Math.Min(l.GSRocketReinLevel, Math.Min(l.GSMachineGunReinLevel, l.GSLazerReinLevel)); break;
 			case "coinDt": set = v => gameData.coinDt.holdingCoin = v.ToString(); get = () => long.Parse("0" + gameData.coinDt.holdingCoin); break;
 			case "diaDt": set = v => gameData.diaDt.holdingDia = (ulong)v; get = () => (long)gameData.diaDt.holdingDia; break;
 			case "invenDt": set = v => gameData.invenDt.ranItemNum = (int)v; get = () => gameData.invenDt.ranItemNum; break;
