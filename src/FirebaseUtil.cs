@@ -125,7 +125,9 @@ public class FirebaseUtil : MonoBehaviour
 		// Handlers are attached before the anonymous sign-in, so the state and token changes it
 		// causes reach them.
 		mAuth                    = FirebaseAuth.DefaultInstance;
+		mAuth.StateChanged       -= auth_onAuthStateChanged;
 		mAuth.StateChanged       += auth_onAuthStateChanged;
+		mAuth.IdTokenChanged     -= auth_onIdTokenChanged;
 		mAuth.IdTokenChanged     += auth_onIdTokenChanged;
 		auth_SignIn_Anonymously();
 	}

@@ -20,7 +20,7 @@ public class WebView : MonoBehaviour
 	public void OnDestroyWatchingWeb()
 	{
 		if (webViewObject != null){
-			Destroy (webViewObject);
+			Destroy (webViewObject.gameObject);
 		}
 	}
 

@@ -127,11 +127,9 @@ public static class AppTools
 		dist -= zSiz_ * 0.5f;
 		
 		Vector3 v = new Vector3( 0f, 0f, dist );
-		// Projects through Camera.main, not targetCamera_; these match only if targetCamera_ is
-		// the main camera.
-		Vector3 p1 = Camera.main.ViewportToWorldPoint( v );
+		Vector3 p1 = targetCamera_.ViewportToWorldPoint( v );
 		v.Set( 1f, 1f, dist );
-		Vector3 p2 = Camera.main.ViewportToWorldPoint( v );
+		Vector3 p2 = targetCamera_.ViewportToWorldPoint( v );
 		
 		// Gives the world size of the full view at that depth, so a quad scaled to it fills the
 		// screen.
@@ -474,9 +472,15 @@ public static class AppTools
 			return false; 
 		} 
 		
-		// Write and Close are outside the try, so an I/O error here throws to the caller.
-		file.Write( bytes, 0, bytes.Length );
-		file.Close();
+		// An I/O error while writing throws to the caller; the file is closed either way.
+		try
+		{
+			file.Write( bytes, 0, bytes.Length );
+		}
+		finally
+		{
+			file.Close();
+		}
 		
 		return true;
 	}

@@ -148,6 +148,9 @@ public class dbgex
 		info.Append("- supportsShadows: ");
 		info.AppendLine(SystemInfo.supportsShadows.ToString());
 		info.Append("- supportsStencil: ");
+		info.AppendLine(SystemInfo.supportsStencil.ToString());
+
+		addAppLog(info.ToString());
 
 		info.Remove(0, info.Length);
 		info.AppendLine("--- Application - information ---" );

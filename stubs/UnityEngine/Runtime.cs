@@ -101,6 +101,7 @@ namespace UnityEngine
 		public static bool supportsComputeShaders => false;
 		public static bool supportsImageEffects => false;
 		public static bool supportsShadows => false;
+		public static int supportsStencil => 1;	// Unity: always 1
 	}
 
 	public static class Debug
