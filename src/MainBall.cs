@@ -175,8 +175,8 @@ public class MainBall : Ball
     {
         Init();
         GameSound.inst.changeMusicToLowPass(false);
-        // The launch is always straight up. Init does not set speed or spin, so the stored values
-        // are used, and they are zero right after ResetInfo.
+        // The launch is always straight up, with the speed and spin Init has just set for the
+        // stage's ball size.
         ShootBall(new Vector2(0.0f, 1.0f), m_BallPhy.GPhyInfo.m_fSpeed, m_BallPhy.GPhyInfo.m_fAngularSpeed);
 
     }

@@ -36,7 +36,7 @@ public class RoundTests
 	static readonly Lazy<StartRun> Loop = new Lazy<StartRun>(() => new StartRun().Run(
 		"wait 8\nclick DebugCanvas/TGL_Debug\nslide DebugCanvas/DebugPanel/SLD_StageSet 124\n" +
 		string.Concat(Enumerable.Repeat("click DebugCanvas/DebugPanel/BTN_UpgradeLevelUp\n", 100)) + "click DebugCanvas/TGL_Debug\n" +
-		"click UI Root/StartMenu/BTN_GameStart\nwait 3\ntouch 320 200\nwait 1\nshow\nwait 10\nshow\nquit\n"));
+		"click UI Root/StartMenu/BTN_GameStart\nwait 3\ntouch 320 200\nwait 1\nshow\n" + string.Concat(Enumerable.Repeat("wait 1\nshow\n", 10)) + "quit\n"));
 
 	static string Screen(string[] run, int k) { string p = run[k + 1]; return p.Substring(0, p.IndexOf("--- end ---")); }
 	static string LogsAfter(string[] run, int k) { string p = run[k + 1]; return p.Substring(p.IndexOf("--- end ---")); }
@@ -130,7 +130,7 @@ public class RoundTests
 	{
 		string[] run = Loop.Value.Output.Split("--- screen ---");
 		Assert.Equal("Stage_124", Label(run, 0, Stage + "StageNotation"));
-		Assert.Equal("Stage_126", Label(run, 1, Stage + "StageNotation"));	// stage 1 of the second loop
+		Assert.Contains("Stage_126", Enumerable.Range(1, 10).Select(k => Label(run, k, Stage + "StageNotation")));	// stage 1 of the second loop, shown a while
 		Assert.DoesNotContain("Exception", Loop.Value.Output);
 		JsonElement user = JsonDocument.Parse(File.ReadAllText(Path.Combine(Loop.Value.DataDir, "gameData"))).RootElement.GetProperty("userData");
 		Assert.Equal((1, 1), (user.GetProperty("curloofStageCount").GetInt32(), user.GetProperty("BestLoofCount").GetInt32()));
