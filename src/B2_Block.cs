@@ -56,7 +56,7 @@ public class B2_Block : MonoBehaviour
     {
         m_QueueCollider  = new Queue<Collider2D>();
         // The local position; every shake and reset restores this point.
-        m_BlockInfo.m_vOriPos = new Vector3(transform.localPosition.x, transform.localPosition.y, transform.localPosition.z);
+        m_BlockInfo.m_vOriPos = transform.localPosition;
 
         registerGameFlowDelegator();
 
